@@ -186,8 +186,8 @@ namespace ZaldaRo.Configuration
         {
             _deploymentPageFile = LoadString(settingsNode, DEPLOYMENT_PAGE_FILE_ATTRIBUTE);
             _deploymentPageTemplate = LoadPath(settingsNode, DEPLOYMENT_PAGE_TEMPLATE_ATTRIBUTE);
-            _deploymentPageGenerationMode = LoadEnum<DeploymentPageGenerationMode>(settingsNode, DEPLOYMENT_PAGE_GENERATION_MODE_ATTRIBUTE, DeploymentPageGenerationMode.UseDefault);
-            _deploymentPageOutputMode = LoadEnum<DeploymentPageOutputMode>(settingsNode, DEPLOYMENT_PAGE_OUTPUT_MODE_ATTRIBUTE, DeploymentPageOutputMode.HiddenBuildOutputWindow);
+            _deploymentPageGenerationMode = LoadEnum<DeploymentPageGenerationMode>(settingsNode, DEPLOYMENT_PAGE_GENERATION_MODE_ATTRIBUTE, DeploymentPageGenerationMode.Auto);
+            _deploymentPageOutputMode = LoadEnum<DeploymentPageOutputMode>(settingsNode, DEPLOYMENT_PAGE_OUTPUT_MODE_ATTRIBUTE, DeploymentPageOutputMode.Auto);
 
             _signingCertificate = LoadPath(settingsNode, SIGNING_CERTIFICATE_ATTRIBUTE);
             _signingCertificateThumbprint = LoadString(settingsNode, SIGNING_CERTIFICATE_THUMBPRINT_ATTRIBUTE);
@@ -195,7 +195,7 @@ namespace ZaldaRo.Configuration
             _signingCertificatePwd = LoadString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE);
             _signingCertificateTimestamp = LoadString(settingsNode, SIGNING_CERTIFICATE_TIMESTAMP_ATTRIBUTE);
             _signManifests = LoadBoolean(settingsNode, SIGN_MANIFESTS_ATTRIBUTE, true);
-            _signingCertificateType = LoadEnum<SigningCertificateType>(settingsNode, SIGNING_CERTIFICATE_TYPE_ATTRIBUTE, SigningCertificateType.UseFile);
+            _signingCertificateType = LoadEnum<SigningCertificateType>(settingsNode, SIGNING_CERTIFICATE_TYPE_ATTRIBUTE, SigningCertificateType.File);
             _signingCertificateForceSha1 = LoadBoolean(settingsNode, SIGNING_CERTIFICATE_FORCE_SHA1_ATTRIBUTE, true);
         }
 

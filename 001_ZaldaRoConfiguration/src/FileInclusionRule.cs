@@ -44,10 +44,10 @@ namespace ZaldaRo.Configuration
 		private string _downloadGroup = "";
 		private const string INCLUDE_MODE_ATTRIBUTE = "IncludeMode";
 
-		private FileIncludeMode _includeMode = FileIncludeMode.Primary;
+		private FileIncludeMode _includeMode = FileIncludeMode.File;
 		private const string FILE_TYPE_ATTRIBUTE = "FileType";
 
-		private FileType _fileType = FileType.Auto;
+		private FileType _fileType = FileType.App;
       
 		public FileInclusionRule(SettingsFile file) : base(file) { }
 
@@ -134,8 +134,8 @@ namespace ZaldaRo.Configuration
 			_downloadGroup = LoadString(settingsNode, DOWNLOAD_GROUP_ATTRIBUTE);
 			// Enums are saved by value through SaveValue; renaming a FileIncludeMode or FileType
 			// member changes what LoadEnum can read back from existing files.
-			_includeMode = LoadEnum(settingsNode, INCLUDE_MODE_ATTRIBUTE, FileIncludeMode.Primary);
-			_fileType = LoadEnum(settingsNode, FILE_TYPE_ATTRIBUTE, FileType.Auto);
+			_includeMode = LoadEnum(settingsNode, INCLUDE_MODE_ATTRIBUTE, FileIncludeMode.File);
+			_fileType = LoadEnum(settingsNode, FILE_TYPE_ATTRIBUTE, FileType.App);
 		}
 
 		public override void Save(XmlElement settingsNode) {

@@ -59,7 +59,7 @@ namespace ZaldaRo.Configuration
             // Errors?
             if (errors.Errors.Count > 0)
             {
-                return BuildResult.Failed;
+                return BuildResult.Fail;
             }
 
             // Warnings?
@@ -68,13 +68,13 @@ namespace ZaldaRo.Configuration
                 // Warnings ignored?
                 if (Properties.IgnoreWarnings)
                 {
-                    return BuildResult.SucceededWithWarnings;
+                    return BuildResult.SuccessWithWarnings;
                 }
 
-                return BuildResult.FailedWithWarnings;
+                return BuildResult.FailWithWarnings;
             }
 
-            return BuildResult.Succeeded;
+            return BuildResult.Success;
         }
 
         public override bool UseRelativePaths => Properties.UseRelativePaths;

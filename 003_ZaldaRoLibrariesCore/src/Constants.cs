@@ -1,4 +1,4 @@
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     public class Constants
     {

@@ -1,4 +1,4 @@
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
 	/// <summary>
 	/// Debug is 0, so an unassigned field defaults to Debug.

@@ -1,4 +1,4 @@
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     /// <summary>
     /// Auto is 0, so it is the value of an uninitialised field.

@@ -1,11 +1,11 @@
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     /// <summary>
-    /// File is 0 and Dir is 1, and reordering the members changes both.
+    /// File is 0 and Directory is 1, and reordering the members changes both.
     /// </summary>
     public enum FileIncludeMode
     {
         File,
-        Dir
+        Directory
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     /// <summary>
     /// Keys are display names and values are version strings. The table is filled once by the

@@ -1,4 +1,4 @@
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     /// <summary>
     /// The values are separate bits, yet there is no Flags attribute, and 0 names neither.

@@ -1,4 +1,4 @@
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     /// <summary>
     /// NewProject is 0, so it is the default when unassigned.

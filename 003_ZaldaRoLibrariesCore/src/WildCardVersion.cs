@@ -1,6 +1,6 @@
 using System;
 
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     /// <summary>
     /// Four-part version in which any negative part means the wildcard "*". For example, "1.2.*"

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ZaldaRo.Libraries.Core
+namespace ZaldaRo.Core
 {
     // based on offical naming release site -
     // http://support.microsoft.com/kb/231516

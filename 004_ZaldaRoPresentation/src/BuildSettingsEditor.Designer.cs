@@ -18,7 +18,7 @@ namespace ZaldaRo.Presentation
         private void InitializeComponent()
         {
             this.btnSelectCert = new System.Windows.Forms.Button();
-            this.txtSigningCert = new BrisaLin.Presentation.Controls.MandatoryTextBox();
+            this.txtSigningCert = new ZaldaRo.Presentation.Controls.MandatoryTextBox();
             this.label2 = new System.Windows.Forms.Label();
             gbSigning = new System.Windows.Forms.GroupBox();
             this.label3 = new System.Windows.Forms.Label();
@@ -31,7 +31,7 @@ namespace ZaldaRo.Presentation
             this.rbDeploymentPageFromTemplate = new System.Windows.Forms.RadioButton();
             this.rbGenerateDeploymentPage = new System.Windows.Forms.RadioButton();
             this.lblDeploymentPageTemplate = new System.Windows.Forms.Label();
-            this.txtDeploymentPageTemplate = new BrisaLin.Presentation.Controls.MandatoryTextBox();
+            this.txtDeploymentPageTemplate = new ZaldaRo.Presentation.Controls.MandatoryTextBox();
             this.btnBrowseDeploymentPageFile = new System.Windows.Forms.Button();
             this.lblDeploymentPageFile = new System.Windows.Forms.Label();
             this.gbDepOutput = new System.Windows.Forms.GroupBox();
@@ -306,7 +306,7 @@ namespace ZaldaRo.Presentation
         #endregion
 
         private System.Windows.Forms.Button btnSelectCert;
-        private BrisaLin.Presentation.Controls.MandatoryTextBox txtSigningCert;
+        private ZaldaRo.Presentation.Controls.MandatoryTextBox txtSigningCert;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.GroupBox gbSigning;
         private System.Windows.Forms.GroupBox gbDeploymentPage;
@@ -315,7 +315,7 @@ namespace ZaldaRo.Presentation
         private System.Windows.Forms.RadioButton rbDeploymentPageFromTemplate;
         private System.Windows.Forms.RadioButton rbGenerateDeploymentPage;
         private System.Windows.Forms.Label lblDeploymentPageTemplate;
-        private BrisaLin.Presentation.Controls.MandatoryTextBox txtDeploymentPageTemplate;
+        private ZaldaRo.Presentation.Controls.MandatoryTextBox txtDeploymentPageTemplate;
         private System.Windows.Forms.Button btnBrowseDeploymentPageFile;
         private System.Windows.Forms.Label lblDeploymentPageFile;
         private System.Windows.Forms.Label label3;

@@ -1,11 +1,11 @@
 using System;
 using System.Windows.Forms;
-using BrisaLin.Presentation;
-using BrisaLin.Presentation.Forms;
+using ZaldaRo.Presentation;
+using ZaldaRo.Presentation.Forms;
 
 namespace ZaldaRo.Presentation
 {
-    public partial class BuildSettingsEditor : BrisaLin.Presentation.Controls.UiMapperControl
+    public partial class BuildSettingsEditor : ZaldaRo.Presentation.Controls.UiMapperControl
     {
         public BuildSettingsEditor()
         {
@@ -39,7 +39,7 @@ namespace ZaldaRo.Presentation
             maps.Add(new ObjectUiTextBoxMap("SigningCertificateTimestamp", txtCertUrl));
 
             // deployment web page generation settings
-            maps.Add(new ObjectUiRadioButtonMap("DeploymentPageGenerationMode", rbDeploymentPageFromTemplate, Core.DeploymentPageGenerationMode.Template));
+            maps.Add(new ObjectUiRadioButtonMap("DeploymentPageGenerationMode", rbDeploymentPageFromTemplate, Core.DeploymentPageGenerationMode.FromTemplate));
             // All three buttons bind the same property, each to its own enum value.
             maps.Add(new ObjectUiRadioButtonMap("DeploymentPageGenerationMode", rbGenerateDeploymentPage, Core.DeploymentPageGenerationMode.Auto));
             maps.Add(new ObjectUiRadioButtonMap("DeploymentPageGenerationMode", rbNoDeploymentPage, Core.DeploymentPageGenerationMode.None));

@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 
-using BrisaLin.Presentation.Forms;
-using BrisaLin.Presentation.Controls;
-using ZaldaRo.Libraries.Core;
+using ZaldaRo.Presentation.Forms;
+using ZaldaRo.Presentation.Controls;
+using ZaldaRo.Core;
 
 namespace ZaldaRo.Presentation
 {
@@ -37,7 +37,7 @@ namespace ZaldaRo.Presentation
         private System.Windows.Forms.RadioButton rbAppFiles;
         private System.Windows.Forms.ComboBox cmbFileGroup;
         private System.Windows.Forms.Label label1;
-        private BrisaLin.Presentation.Controls.MandatoryTextBox txtRuleName;
+        private ZaldaRo.Presentation.Controls.MandatoryTextBox txtRuleName;
         private System.Windows.Forms.Label lblDownloadGroup;
         private System.Windows.Forms.Label lblMaintainFolders;
         private System.Windows.Forms.Label lblFile;
@@ -146,7 +146,7 @@ namespace ZaldaRo.Presentation
             maps.Add(new ObjectUiRadioButtonMap("IncludeMode", this.rbDirectory, FileIncludeMode.Directory));
             // FileType works the same way as IncludeMode: one map per radio, all on the same
             // property.
-            maps.Add(new ObjectUiRadioButtonMap("FileType", this.rbAppFiles, FileType.Application));
+            maps.Add(new ObjectUiRadioButtonMap("FileType", this.rbAppFiles, FileType.App));
             maps.Add(new ObjectUiRadioButtonMap("FileType", this.rbDataFiles, FileType.Data));
         }
 
@@ -260,7 +260,7 @@ namespace ZaldaRo.Presentation
         {
             if (Preferences.Values.AutoInsertDbgMacro)
             {
-                textbox.Text = ZaldaRo.Configuration.MacroManager.InsertDbgMacro(textbox.Text);
+                textbox.Text = ZaldaRo.ManifestBuilder.MacroManager.InsertDbgMacro(textbox.Text);
             }
         }
 
@@ -327,7 +327,7 @@ namespace ZaldaRo.Presentation
             this.txtExcludePattern = new System.Windows.Forms.TextBox();
             this.label2 = new System.Windows.Forms.Label();
             this.lblFile = new System.Windows.Forms.Label();
-            this.txtRuleName = new BrisaLin.Presentation.Controls.MandatoryTextBox();
+            this.txtRuleName = new ZaldaRo.Presentation.Controls.MandatoryTextBox();
             this.btnBrowseDir = new System.Windows.Forms.Button();
             this.btnBrowseFile = new System.Windows.Forms.Button();
             this.chkMaintainFolders = new System.Windows.Forms.CheckBox();

@@ -3,14 +3,12 @@
 using System;
 using System.IO;
 
-using BrisaLin.Core;
+using ZaldaRo.Core;
 
-using ZaldaRo.Libraries.Core;
-using ZaldaRo.Libraries;
-using ZaldaRo.Libraries.ManifestBuilder;
-using ZaldaRo.Libraries.Configuration;
+using ZaldaRo.ManifestBuilder;
+using ZaldaRo.Configuration;
 using System.Runtime.CompilerServices;
-using ZaldaRo.Libraries.Presentation;
+using ZaldaRo.Presentation;
 
 #endregion
 

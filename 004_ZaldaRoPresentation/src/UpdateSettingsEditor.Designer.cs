@@ -1,4 +1,4 @@
-using BrisaLin.Presentation.Controls;
+using ZaldaRo.Presentation.Controls;
 
 namespace ZaldaRo.Presentation
 {
@@ -26,17 +26,17 @@ namespace ZaldaRo.Presentation
 			this._enforceLatestVersion = new System.Windows.Forms.RadioButton();
 			this._noMinimumVersion = new System.Windows.Forms.RadioButton();
 			this._updateModePanel = new System.Windows.Forms.Panel();
-			this.groupHeader2 = new ZaldaRo.Libraries.Presentation.GroupHeader();
+			this.groupHeader2 = new ZaldaRo.Presentation.GroupHeader();
 			this._updateIntervalPanel = new System.Windows.Forms.Panel();
-			this.groupHeader3 = new ZaldaRo.Libraries.Presentation.GroupHeader();
+			this.groupHeader3 = new ZaldaRo.Presentation.GroupHeader();
 			this.cmbCheckInterval = new System.Windows.Forms.ComboBox();
 			this.rbCheckInterval = new System.Windows.Forms.RadioButton();
 			this.rbAlwaysCheck = new System.Windows.Forms.RadioButton();
 			this.nudCheckInterval = new System.Windows.Forms.NumericUpDown();
 			this._minimumVersionPanel = new System.Windows.Forms.Panel();
-			this.groupHeader4 = new ZaldaRo.Libraries.Presentation.GroupHeader();
+			this.groupHeader4 = new ZaldaRo.Presentation.GroupHeader();
 			this.veMinimumVersion = new VersionEditor();
-			this.groupHeader1 = new ZaldaRo.Libraries.Presentation.GroupHeader();
+			this.groupHeader1 = new ZaldaRo.Presentation.GroupHeader();
 			this._updateModePanel.SuspendLayout();
 			this._updateIntervalPanel.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.nudCheckInterval)).BeginInit();
@@ -273,7 +273,7 @@ namespace ZaldaRo.Presentation
 		private System.Windows.Forms.RadioButton _enforceCustomVersion;
 		private System.Windows.Forms.RadioButton _enforceLatestVersion;
 		private System.Windows.Forms.RadioButton _noMinimumVersion;
-		private ZaldaRo.Libraries.Presentation.GroupHeader groupHeader1;
+		private ZaldaRo.Presentation.GroupHeader groupHeader1;
 		private System.Windows.Forms.Panel _updateModePanel;
 		private System.Windows.Forms.Panel _updateIntervalPanel;
 		private System.Windows.Forms.ComboBox cmbCheckInterval;
@@ -281,8 +281,8 @@ namespace ZaldaRo.Presentation
 		private System.Windows.Forms.RadioButton rbAlwaysCheck;
 		private System.Windows.Forms.NumericUpDown nudCheckInterval;
 		private System.Windows.Forms.Panel _minimumVersionPanel;
-		private ZaldaRo.Libraries.Presentation.GroupHeader groupHeader2;
-		private ZaldaRo.Libraries.Presentation.GroupHeader groupHeader3;
-		private ZaldaRo.Libraries.Presentation.GroupHeader groupHeader4;
+		private ZaldaRo.Presentation.GroupHeader groupHeader2;
+		private ZaldaRo.Presentation.GroupHeader groupHeader3;
+		private ZaldaRo.Presentation.GroupHeader groupHeader4;
 	}
 }

@@ -2,10 +2,10 @@
 
 using System;
 using System.Windows.Forms;
-using ZaldaRo.Libraries.Configuration;
-using ZaldaRo.Libraries.Core;
-using BrisaLin.Presentation.Controls;
-using BrisaLin.Presentation.Forms;
+using ZaldaRo.Configuration;
+using ZaldaRo.Core;
+using ZaldaRo.Presentation.Controls;
+using ZaldaRo.Presentation.Forms;
 using Microsoft.Build.Tasks.Deployment.ManifestUtilities;
 
 #endregion

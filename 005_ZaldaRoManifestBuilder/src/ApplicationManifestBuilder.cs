@@ -350,8 +350,8 @@ namespace ZaldaRo.ManifestBuilder
                         {
                             // Sets the private field by reflection to store the capitalised
                             // threading model. This depends on ComClass having a non-public
-                            // instance field named "threadingModel".
-                            FieldInfo threadingField = typeof(ComClass).GetField("threadingModel", BindingFlags.NonPublic | BindingFlags.Instance);
+                            // instance field named "_threadingModel".
+                            FieldInfo threadingField = typeof(ComClass).GetField("_threadingModel", BindingFlags.NonPublic | BindingFlags.Instance);
                             threadingField.SetValue(compClass, compClass.ThreadingModel.Capitalise());
                         }
                     }

@@ -271,11 +271,11 @@ namespace ZaldaRo.ManifestBuilder
             // A generation mode not listed here leaves the template unset.
             switch (_buildSettings.DeploymentPageGenerationMode)
             {
-                case DeploymentPageGenerationMode.BuiltIn:
+                case DeploymentPageGenerationMode.Auto:
                     // The built-in template is looked for next to the running program.
                     descriptor.DeploymentPageTemplate = Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "installApp.htm");
                     break;
-                case DeploymentPageGenerationMode.CustomTemplate:
+                case DeploymentPageGenerationMode.FromTemplate:
                     descriptor.DeploymentPageTemplate = MacroManager.ReplaceAllMacros(_buildSettings.DeploymentPageTemplate, _project, ProjectData);
                     break;
                 case DeploymentPageGenerationMode.None:
@@ -285,11 +285,11 @@ namespace ZaldaRo.ManifestBuilder
 
             switch (_buildSettings.DeploymentPageOutputMode)
             {
-                case DeploymentPageOutputMode.ManifestRelative:
+                case DeploymentPageOutputMode.Auto:
                     descriptor.DeploymentPageFile = GetDeploymentFileCore(descriptor) + HTM_FILE_EXT;
                     descriptor.AdditionalDeploymentPageFile = GetDeploymentFileCoreWithVersion(descriptor) + HTM_FILE_EXT;
                     break;
-                case DeploymentPageOutputMode.Custom:
+                case DeploymentPageOutputMode.Explicit:
                     descriptor.DeploymentPageFile = MacroManager.ReplaceAllMacros(_buildSettings.DeploymentPageFile, _project, ProjectData);
                     descriptor.AdditionalDeploymentPageFile = "";
                     break;

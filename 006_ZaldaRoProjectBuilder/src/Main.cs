@@ -81,10 +81,10 @@ namespace ZaldaRo.ProjectBuilder
 			// a simulation, so the manifests are written to disk.
 			ManifestBuilder.ProjectBuilder builder = new ManifestBuilder.ProjectBuilder(
 				project,
-				processTextFiles: true,
-				performValidation: true,
-				simulation: false,
-				trace: false);
+				overwriteManifests: true,
+				createOutputDir: true,
+				launchPublishPage: false,
+				launchOutputDirectory: false);
 			ValidationErrorCollection errors = new ValidationErrorCollection();
 			Console.WriteLine("Build started");
 			bool runBuildWarningDelaySimulation;
@@ -227,12 +227,12 @@ namespace ZaldaRo.ProjectBuilder
 					project.GeneralInformation.AutoIncrementVersion = false;
 					project.GeneralInformation.AutoDetectMainExeVersion = false;
 				}
-				// Naming a certificate file also forces the stored-certificate signing type, so
-				// the file is used even if the project was set up another way.
+				// Naming a certificate file also forces the file signing type, so the file is
+				// used even if the project was set up another way.
 				if (_certificateOverride != null)
 				{
 					project.BuildSettings.SigningCertificate = _certificateOverride;
-					project.BuildSettings.SigningCertificateType = SigningCertificateType.UseStoredCertificate;
+					project.BuildSettings.SigningCertificateType = SigningCertificateType.File;
 				}
 				if (_certificatePwdOverride != null)
 				{

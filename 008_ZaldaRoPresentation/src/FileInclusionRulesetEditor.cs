@@ -303,7 +303,7 @@ namespace ZaldaRo.Presentation
                     string installTo = "";
                     switch (reference.FileType)
                     {
-                        case FileType.Application:
+                        case FileType.App:
                             installTo = "<AppDir>";
                             break;
                         case FileType.Data:
@@ -364,7 +364,7 @@ namespace ZaldaRo.Presentation
 
                     switch (rule.FileType)
                     {
-                        case FileType.Application:
+                        case FileType.App:
                             fileType = "<AppDir>";
                             break;
                         case FileType.Data:

@@ -55,8 +55,8 @@ namespace ZaldaRo.ProjectEditor
         private void InitialiseCombos()
         {
             List<ComboBoxItem> startUps = new List<ComboBoxItem>();
-            startUps.Add(new ComboBoxItem("Open a new project", StartUpAction.OpenNewProject));
-            startUps.Add(new ComboBoxItem("Open the most recent project", StartUpAction.OpenMostRecentProject));
+            startUps.Add(new ComboBoxItem("Open a new project", StartUpAction.NewProject));
+            startUps.Add(new ComboBoxItem("Open the most recent project", StartUpAction.LastProject));
             _startupProject.DataSource = startUps;
             // These names must match ComboBoxItem's members, so SelectedValue yields a
             // StartUpAction.

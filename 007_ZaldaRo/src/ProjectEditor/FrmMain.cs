@@ -260,11 +260,11 @@ namespace ZaldaRo.ProjectEditor
 				}
 				this.OpenProject(launchedProjectFile);
 			}
-			else if (Preferences.Values.StartUpAction == StartUpAction.CreateNewProject)
+			else if (Preferences.Values.StartUpAction == StartUpAction.NewProject)
 			{
 				this.NewProject();
 			}
-			else if (Preferences.Values.StartUpAction == StartUpAction.OpenMostRecentProject)
+			else if (Preferences.Values.StartUpAction == StartUpAction.LastProject)
 			{
 				// Opens the first entry of the recent list, or a new project when the list is
 				// empty.
@@ -565,7 +565,7 @@ namespace ZaldaRo.ProjectEditor
 						Preferences.Values.ShowOutputDirectory);
 				ValidationErrorCollection errors = new ValidationErrorCollection();
 				bool projectFilesRelativeToBase = false;
-				builder.Build(errors, ref projectFilesRelativeToBase);
+				builder.Build(errors, out projectFilesRelativeToBase);
 				BuildResult buildResult = this.ProcessErrors("Build", errors, ref endMessage);
 				// Fail and FailWithWarnings both stop here, so nothing from a failed build is
 				// saved.
@@ -793,8 +793,8 @@ namespace ZaldaRo.ProjectEditor
 			BuildSettings =
 			{
 				DeploymentPageFile = "",
-				DeploymentPageGenerationMode = global::ZaldaRo.Core.DeploymentPageGenerationMode.CreateDeploymentPage,
-				DeploymentPageOutputMode = global::ZaldaRo.Core.DeploymentPageOutputMode.Public,
+				DeploymentPageGenerationMode = global::ZaldaRo.Core.DeploymentPageGenerationMode.Auto,
+				DeploymentPageOutputMode = global::ZaldaRo.Core.DeploymentPageOutputMode.Auto,
 				DeploymentPageTemplate = "",
 				SigningCertificateType = global::ZaldaRo.Core.SigningCertificateType.NoCertificate,
 				SigningCertificate = "",

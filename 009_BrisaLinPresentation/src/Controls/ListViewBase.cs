@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Reflection;
 
-namespace BrisaLin.Presentation.Controls
+namespace ZaldaRo.Presentation.Controls
 {
 	/// <summary>
 	/// Base control that lists the objects from GetItems in a details view, with one column per

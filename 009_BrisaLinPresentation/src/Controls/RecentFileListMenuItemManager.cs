@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using BrisaLin.Core;
+using ZaldaRo.Core;
 
-namespace BrisaLin.Presentation.Controls
+namespace ZaldaRo.Presentation.Controls
 {
     /// <summary>
     /// Keeps a menu item's drop-down in step with a RecentFileList and raises FileClicked with the

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace BrisaLin.Presentation.Controls
+namespace ZaldaRo.Presentation.Controls
 {
     /// <summary>
     /// Base for user controls that bind an object to child controls through ObjectUiMapper, and
@@ -29,13 +29,13 @@ namespace BrisaLin.Presentation.Controls
         #region Protected Properties
 
         private object _source = null;
-        BrisaLin.Presentation.Forms.ObjectUiMapper _mapper = null;
+        ZaldaRo.Presentation.Forms.ObjectUiMapper _mapper = null;
 
         protected void InitialiseMapper()
         {
             // GetMapperName and InitialiseMaps are virtual, so subclass overrides apply. The
             // handlers are attached only after the maps are built.
-            _mapper = new BrisaLin.Presentation.Forms.ObjectUiMapper(GetMapperName());
+            _mapper = new ZaldaRo.Presentation.Forms.ObjectUiMapper(GetMapperName());
             InitialiseMaps(_mapper.Maps);
 
             _mapper.ObjectChanged += new EventHandler(_mapper_ObjectChanged);
@@ -86,7 +86,7 @@ namespace BrisaLin.Presentation.Controls
         /// <summary>
         /// Override to add ObjectUiMap instances. The base adds none.
         /// </summary>
-        protected virtual void InitialiseMaps(BrisaLin.Presentation.Forms.ObjectUiMapCollection maps)
+        protected virtual void InitialiseMaps(ZaldaRo.Presentation.Forms.ObjectUiMapCollection maps)
         {
         }
 
@@ -107,7 +107,7 @@ namespace BrisaLin.Presentation.Controls
         /// Allows dependants to get access to the underlying object ui mapper.
         /// </summary>
         /// <value>The UI mapper.</value>
-        protected BrisaLin.Presentation.Forms.ObjectUiMapper UiMapper
+        protected ZaldaRo.Presentation.Forms.ObjectUiMapper UiMapper
         {
             get
             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace BrisaLin.Presentation.Controls
+namespace ZaldaRo.Presentation.Controls
 {
 	/// <summary>
 	/// Text box that accepts only digit keys, the editing and navigation keys listed below and,

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace BrisaLin.Presentation.Forms
+namespace ZaldaRo.Presentation.Forms
 {
     /// <summary>
     /// A wrapper class that handles ExceptionHandler Form display.

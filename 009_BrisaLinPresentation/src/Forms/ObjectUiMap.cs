@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Collections.Specialized;
 
-namespace BrisaLin.Presentation.Forms
+namespace ZaldaRo.Presentation.Forms
 {
     /// <summary>
     /// Base class that maps a property of an object to a UI control

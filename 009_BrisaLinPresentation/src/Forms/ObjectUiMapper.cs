@@ -1,5 +1,5 @@
 using System.Windows.Forms;
 
-namespace BrisaLin.Presentation.Forms
+namespace ZaldaRo.Presentation.Forms
 {
 }

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Reflection;
 
-namespace BrisaLin.Presentation.Forms
+namespace ZaldaRo.Presentation.Forms
 {
     /// <summary>
     /// Class that maps a NumericUpDown control to an ObjectUiMap

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace BrisaLin.Presentation.Forms
+namespace ZaldaRo.Presentation.Forms
 {
     /// <summary>
     /// Maps one radio button to a property, and the button is checked when the property equals

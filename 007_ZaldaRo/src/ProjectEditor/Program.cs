@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace ZaldaRo.Apps.ProjectEditor
+namespace ZaldaRo.ProjectEditor
 {
     // ReSharper disable once InconsistentNaming
     static class Program

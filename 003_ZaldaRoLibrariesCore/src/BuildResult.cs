@@ -1,0 +1,10 @@
+namespace ZaldaRo.Core
+{
+    public enum BuildResult
+    {
+        Success,
+        SuccessWithWarnings,
+        FailWithWarnings,
+        Fail
+    }
+}
