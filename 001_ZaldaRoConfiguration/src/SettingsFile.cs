@@ -88,6 +88,8 @@ namespace ZaldaRo.Configuration
             _filename = filename;
             XmlDocument doc = new XmlDocument();
             doc.Load(filename);
+            if (doc.DocumentElement.Name != RootNodeName)
+                throw new XmlException(string.Format("[{0}] is not a {1} file.", filename, RootNodeName));
             _version = doc.DocumentElement.GetAttribute(VERSION_ATTRIBUTE);
 
             // Elements with no registered node and non-element children are skipped. A registered
