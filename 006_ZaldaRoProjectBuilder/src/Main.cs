@@ -77,8 +77,8 @@ namespace ZaldaRo.ProjectBuilder
 		/// <returns>An ReturnCode.</returns>
 		static int BuildProject(Project project)
 		{
-			// Text files are processed and validation is enabled. The build runs for real, not as
-			// a simulation, so the manifests are written to disk.
+			// Existing manifests are overwritten and the output folder is created. Nothing is
+			// launched afterwards, as fits a build pipeline.
 			ManifestBuilder.ProjectBuilder builder = new ManifestBuilder.ProjectBuilder(
 				project,
 				overwriteManifests: true,
