@@ -324,7 +324,7 @@ namespace ZaldaRo.Configuration
 					string newRelativePath = ".";
 					for (int j=0; j < stepsBack;j++)
 					{
-						newRelativePath += "\\..";
+						newRelativePath += Path.DirectorySeparatorChar + "..";
 					}
 					for (int j=i; j < fileBits.Length;j++)
 					{

@@ -12,8 +12,18 @@ using ZaldaRo.ManifestBuilder;
 namespace ZaldaRo.Tests
 {
     /// <summary>
+    /// Loading a project with relative paths switches the process's current directory, so these
+    /// tests run apart from the others.
+    /// </summary>
+    [CollectionDefinition(nameof(ManifestBuilderTests), DisableParallelization = true)]
+    public class ManifestBuilderCollection
+    {
+    }
+
+    /// <summary>
     /// Builds a project made in a temporary folder through ProjectBuilder, as both programs do.
     /// </summary>
+    [Collection(nameof(ManifestBuilderTests))]
     public class ManifestBuilderTests
     {
         [Theory]
@@ -189,7 +199,6 @@ namespace ZaldaRo.Tests
             Project.BuildSettings.SignManifests = false;
             // .NET reports no processor architecture for an assembly, so it is set by hand
             Project.Properties.DetectProcessor = false;
-            Project.Properties.UseRelativePaths = false;
 
             var macros = Project.MacroSet;
             var env = macros.GetNewMacro();
@@ -210,11 +219,12 @@ namespace ZaldaRo.Tests
         }
 
         /// <summary>
-        /// Saves the project and loads it back from its file, as the command-line builder does.
+        /// Saves the project, with paths relative to it (../src), in a folder beside the sources
+        /// and loads it back from its file, as the command-line builder does.
         /// </summary>
         public Project Reload()
         {
-            string file = Path.Combine(Root, "TestApp.cmproj");
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Root, "deploy")).FullName, "TestApp.cmproj");
             Project.Save(file);
             return Project = new Project(file);
         }
