@@ -103,7 +103,7 @@ namespace ZaldaRo.Presentation
             {
                 if (this.txtDirectory.Text.Trim().Length == 0)
                 {
-                    BrisaLinMessageBox.ShowWarning("Please enter a directory");
+                    StdMessageBox.ShowWarning("Please enter a directory");
                     this.txtDirectory.Focus();
 
                     return false;
@@ -113,7 +113,7 @@ namespace ZaldaRo.Presentation
             {
                 if (this.txtFile.Text.Trim().Length == 0)
                 {
-                    BrisaLinMessageBox.ShowWarning("Please enter a file");
+                    StdMessageBox.ShowWarning("Please enter a file");
                     this.txtFile.Focus();
 
                     return false;

@@ -213,7 +213,7 @@ namespace ZaldaRo.Presentation.Controls
             {
                 // Load errors are shown to the user rather than thrown, so the list may be left
                 // partly filled.
-                BrisaLinMessageBox.ShowError("Error loading data: " + e.Message);
+                StdMessageBox.ShowError("Error loading data: " + e.Message);
             }
             finally
             {
@@ -286,7 +286,7 @@ namespace ZaldaRo.Presentation.Controls
 			// usual failing case.
 			if (this.lvData.SelectedItems.Count != 1)
 			{
-				BrisaLinMessageBox.ShowWarning(string.Format("Please select one, and only one, {0} to edit", EntityName));
+				StdMessageBox.ShowWarning(string.Format("Please select one, and only one, {0} to edit", EntityName));
 				return;
 			}
 
@@ -306,11 +306,11 @@ namespace ZaldaRo.Presentation.Controls
 
 			if (this.lvData.SelectedItems.Count < 1)
 			{
-				BrisaLinMessageBox.ShowWarning(string.Format("Please select one or more {0}s to delete", EntityName));
+				StdMessageBox.ShowWarning(string.Format("Please select one or more {0}s to delete", EntityName));
 				return;
 			}
 
-			DialogResult result = BrisaLinMessageBox.ShowQuestion(
+			DialogResult result = StdMessageBox.ShowQuestion(
 				string.Format("Are you sure you want to delete the selected {0}s. This action cannot be undone.", 
 				EntityName));
 
