@@ -62,10 +62,10 @@ namespace ZaldaRo.Presentation {
 
          // Create the icon and images
          iconData = new Icon(stream);
-         // Both the Icon and the Bitmap read from the same stream, and the stream is not rewound
-         // between them. The icon keeps its own list, so its index matches the image index only
+         // The image is made from the icon, since reading the icon has used up the stream. The
+         // icon keeps its own list, so its index matches the image index only
          // while every icon loads.
-         iconImage = new Bitmap(stream);
+         iconImage = iconData.ToBitmap();
 
          // Store in internal collections
          _icons.Add(iconData);

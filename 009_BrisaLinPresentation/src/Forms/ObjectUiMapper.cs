@@ -96,7 +96,8 @@ namespace ZaldaRo.Presentation.Forms
         }
 
         /// <summary>
-        /// Fills the controls from the source object.
+        /// Fills the controls from the source object. Changes the controls report while loading
+        /// are not edits.
         /// </summary>
         /// <param name="source">The source.</param>
         public void Load(object source)
@@ -107,14 +108,15 @@ namespace ZaldaRo.Presentation.Forms
             {
                 foreach (ObjectUiMap map in _maps)
                     map.Load(source);
+
+                // Controls that the ObjectLoaded handlers refresh are part of the load too.
+                if (ObjectLoaded != null) ObjectLoaded(this, new EventArgs());
             }
             finally
             {
                 _loading = false;
             }
             _isDirty = false;
-
-            if (ObjectLoaded != null) ObjectLoaded(this, new EventArgs());
         }
 
         /// <summary>

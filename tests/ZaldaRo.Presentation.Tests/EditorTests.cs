@@ -1,0 +1,274 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using ZaldaRo.Configuration;
+using ZaldaRo.Core;
+using ZaldaRo.Presentation;
+using ZaldaRo.Presentation.Controls;
+using ZaldaRo.Presentation.Forms;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ZaldaRo.Presentation.Tests
+{
+    public class EditorTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "zr-pres-" + Guid.NewGuid().ToString("N"));
+        private readonly Form _host = new Form();
+
+        public EditorTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            _host.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        /// <summary>A project written to disk by the model and read back, with a few values set.</summary>
+        private Project LoadProject()
+        {
+            Project p = new Project();
+            p.GeneralInformation.CompanyName = "Contoso";
+            p.GeneralInformation.ManifestOutputDirectory = Path.Combine(_dir, "out");
+            p.FileInclusionRuleset.RemoveDuplicates = false;
+            p.InstallationSettings.TrustLevel = "Internet";
+            p.UpdateSettings.MinimumVersion = new WildCardVersion(1, 2, 0, 0);
+            p.BuildSettings.SigningCertificateTimestamp = "http://ts.example";
+            p.Properties.DebugOrRelease = DebugOrRelease.Debug;
+            foreach (string name in new[] { "Debug", "Release" })
+            {
+                MacroScheme scheme = p.MacroSet.GetNewScheme();
+                scheme.Name = name;
+                p.MacroSet.Schemes.Add(scheme);
+            }
+            Macro macro = p.MacroSet.GetNewMacro();
+            macro.Name = "Version";
+            p.MacroSet.Macros.Add(macro);
+            string file = Path.Combine(_dir, "App.cmproj");
+            p.Save(file);
+            return new Project(file);
+        }
+
+        private static object Get(Control c)
+        {
+            if (c is TextBox) return ((TextBox)c).Text;
+            if (c is CheckBox) return ((CheckBox)c).Checked;
+            if (c is ComboBox) return ((ComboBox)c).SelectedValue;
+            return ((VersionEditor)c).Version.ToString();
+        }
+
+        private static void Set(Control c, object value)
+        {
+            if (c is TextBox) ((TextBox)c).Text = (string)value;
+            else if (c is CheckBox) ((CheckBox)c).Checked = (bool)value;
+            else if (c is ComboBox) ((ComboBox)c).SelectedValue = value;
+            else ((VersionEditor)c).Version = new WildCardVersion((string)value);
+        }
+
+        private static object Read(object node, string property)
+        {
+            object v = node.GetType().GetProperty(property).GetValue(node, null);
+            return v is WildCardVersion ? v.ToString() : v;
+        }
+
+        public static TheoryData<string, string, string, object> Pages = new TheoryData<string, string, string, object>
+        {
+            // editor, control, node property, value entered
+            { "General", "txtCompanyName", "CompanyName", "Fabrikam" },
+            { "Output", "txtDepManToAppMan", "DepManToAppManPath", "App_1_0" },
+            { "Files", "_removeDuplicatesChk", "RemoveDuplicates", true },
+            { "Trust", "cmbTrustLevel", "TrustLevel", "Full Trust" },
+            { "Advanced", "chkInstall", "InstallApplication", false },
+            { "Updates", "veMinimumVersion", "MinimumVersion", "2.0.1.5" },
+            { "Build", "txtCertUrl", "SigningCertificateTimestamp", "http://ts2.example" },
+            { "Properties", "cmbDebugOrRelease", "DebugOrRelease", DebugOrRelease.Release },
+        };
+
+        [Theory]
+        [MemberData(nameof(Pages))]
+        public void EditorLoadsNodeReportsChangeSavesAndCancels(string page, string controlName, string property, object entered)
+        {
+            Project project = LoadProject();
+            UiMapperControl editor;
+            object node;
+            switch (page)
+            {
+                case "General": editor = new GeneralInformationEditor(); node = project.GeneralInformation; break;
+                case "Output": editor = new OutputSettingsEditor(); node = project.GeneralInformation; break;
+                case "Files": editor = new FileInclusionRulesetEditor(); node = project.FileInclusionRuleset; break;
+                case "Trust": editor = new TrustLevelsEditor(); node = project.InstallationSettings; break;
+                case "Advanced": editor = new AdvancedOptionsEditor(); node = project.InstallationSettings; break;
+                case "Updates": editor = new UpdateSettingsEditor(); node = project.UpdateSettings; break;
+                case "Build": editor = new BuildSettingsEditor(); node = project.BuildSettings; break;
+                default: editor = new ProjectPropertiesEditor(); node = project.Properties; break;
+            }
+            if (editor is ProjectNodeEditor) ((ProjectNodeEditor)editor).CurrentProject = project;
+            _host.Controls.Add(editor);
+            Control control = editor.Controls.Find(controlName, true)[0];
+
+            editor.LoadObject(node);
+            object original = Read(node, property);
+            Assert.Equal(original, Get(control));
+            Assert.NotEqual(original, entered);
+            Assert.False(editor.IsObjectDirty);
+
+            int changes = 0;
+            editor.ObjectChanged += delegate { changes++; };
+            Set(control, entered);
+            Assert.True(changes > 0);
+            Assert.True(editor.IsObjectDirty);
+            Assert.Equal(original, Read(node, property));
+
+            editor.RevertObject();
+            Assert.Equal(original, Get(control));
+            Assert.False(editor.IsObjectDirty);
+
+            Set(control, entered);
+            editor.SaveObject();
+            Assert.Equal(entered, Read(node, property));
+
+            project.Save();
+            Project reloaded = new Project(project.Filename);
+            object reloadedNode = reloaded.GetType().GetProperty(node.GetType().Name == "GeneralInformation" ? "GeneralInformation" : node.GetType().Name == "ProjectProperties" ? "Properties" : node.GetType().Name).GetValue(reloaded, null);
+            Assert.Equal(entered, Read(reloadedNode, property));
+        }
+    
+        /// <summary>
+        /// Shows the dialog, clicks OK and returns how many message boxes it raised; a timer
+        /// closes each one, so no modal box stays open.
+        /// </summary>
+        private static int ClickOk(UiMapperForm form)
+        {
+            int boxes = 0;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+                {
+                    if (!(f is UiMapperForm) && f.Modal) { boxes++; f.Close(); }
+                }
+            };
+            if (!form.Visible) form.Show();
+            timer.Start();
+            ((Button)form.AcceptButton).PerformClick();
+            timer.Dispose();
+            return boxes;
+        }
+
+        [Fact]
+        public void RequiredFieldLeftEmptyKeepsDialogOpenUntilFilled()
+        {
+            Project project = LoadProject();
+            FileAssociation association = project.InstallationSettings.GetNewFileAssociation();
+            FileAssociationEditor editor = new FileAssociationEditor(new string[0], new string[0]);
+            editor.LoadObject(association);
+            editor.CurrentProject = project;
+            using (UiMapperForm form = new UiMapperForm(editor, "Add new File Association"))
+            {
+                Assert.Equal(1, ClickOk(form));
+                Assert.True(form.Visible);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Assert.False(form.ObjectEdited);
+                Assert.Equal("", association.FileExtension);
+
+                editor.Controls.Find("_extensionTextBox", true)[0].Text = "zrp";
+                editor.Controls.Find("_descriptionTextBox", true)[0].Text = "ZaldaRo file";
+                editor.Controls.Find("_iconFileTextBox", true)[0].Text = "zrp.ico";
+                Assert.Equal(0, ClickOk(form));
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.True(form.ObjectEdited);
+                Assert.Equal("zrp", association.FileExtension);
+                Assert.Equal("zrpId", association.ProgId);
+            }
+        }
+
+        [Theory]
+        [InlineData("macro", "VERSION")]
+        [InlineData("scheme", "release")]
+        public void UniqueNameRejectsExistingMacroOrScheme(string kind, string existing)
+        {
+            MacroSet set = LoadProject().MacroSet;
+            ProjectNodeEditor editor;
+            object edited;
+            if (kind == "macro")
+            {
+                edited = set.GetNewMacro();
+                editor = new MacroEditor(set.Schemes, set.Macros.ConvertAll(m => m.Name).ToArray());
+            }
+            else
+            {
+                edited = set.GetNewScheme();
+                editor = new MacroSchemeEditor(new System.Collections.Generic.List<MacroScheme>(set.Schemes).ConvertAll(m => m.Name).ToArray());
+            }
+            editor.LoadObject(edited);
+            using (UiMapperForm form = new UiMapperForm(editor, kind))
+            {
+                Control name = editor.Controls.Find("_nameTextBox", true)[0];
+                name.Text = existing;
+                Assert.Equal(1, ClickOk(form));
+                Assert.True(form.Visible);
+                Assert.Equal("", Read(edited, "Name"));
+
+                name.Text = "Other";
+                Assert.Equal(0, ClickOk(form));
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("Other", Read(edited, "Name"));
+            }
+        }
+
+        [Theory]
+        [InlineData(false, "1.2.3.4", "1.2.3.4")]
+        [InlineData(true, "1.2.3.*", "1.2.3.*")]
+        [InlineData(false, "1.2.3.*", "1.2.3.0")]
+        public void VersionEditorRoundTripsWildcardOnlyWhereAllowed(bool allowWild, string entered, string readBack)
+        {
+            VersionEditor editor = new VersionEditor();
+            editor.AllowRevisionWildChars = allowWild;
+            editor.Version = new WildCardVersion(entered);
+            Assert.Equal(readBack, editor.Version.ToString());
+        }
+
+        [Fact]
+        public void PreferencesSurviveSaveAndNewLoad()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
+            FieldInfo instance = typeof(Preferences).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            instance.SetValue(null, null);
+            int changes = 0;
+            EventHandler changed = delegate { changes++; };
+            Preferences.ValuesChanged += changed;
+
+            PreferencesNode values = Preferences.Values;
+            Assert.StartsWith(_dir, FileManager.GetSpecialFilename(SpecialFiles.PreferencesFile));
+            string[] names = { "AutoInsertDbgMacro", "OverwriteManifests", "ShowPublishPage", "ShowOutputDirectory", "CreateMissingDirectories", "ShowHelpPanel", "StartMaximised" };
+            foreach (string name in names)
+                typeof(PreferencesNode).GetProperty(name).SetValue(values, !(bool)Read(values, name), null);
+            values.StartUpAction = StartUpAction.LastProject;
+            Preferences.Instance.Save();
+            Preferences.ValuesChanged -= changed;
+            Assert.Equal(names.Length + 1, changes);
+
+            instance.SetValue(null, null);
+            PreferencesNode loaded = Preferences.Values;
+            Assert.NotSame(values, loaded);
+            Assert.Equal(StartUpAction.LastProject, loaded.StartUpAction);
+            foreach (string name in names)
+                Assert.Equal(Read(values, name), Read(loaded, name));
+            instance.SetValue(null, null);
+        }
+
+        [Fact]
+        public void IconsLoadFromEmbeddedResources()
+        {
+            Icons.Initialise();
+            Assert.Equal(9, Icons.Images.Images.Count);
+            Assert.NotNull(Icons.GetIcon(Icons.MOVE_DOWN));
+        }
+    }
+}
