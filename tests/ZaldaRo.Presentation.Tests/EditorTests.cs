@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -34,7 +35,6 @@ namespace ZaldaRo.Presentation.Tests
         {
             Project p = new Project();
             p.GeneralInformation.CompanyName = "Contoso";
-            p.GeneralInformation.ManifestOutputDirectory = Path.Combine(_dir, "out");
             p.FileInclusionRuleset.RemoveDuplicates = false;
             p.InstallationSettings.TrustLevel = "Internet";
             p.UpdateSettings.MinimumVersion = new WildCardVersion(1, 2, 0, 0);
@@ -49,6 +49,14 @@ namespace ZaldaRo.Presentation.Tests
             Macro macro = p.MacroSet.GetNewMacro();
             macro.Name = "Version";
             p.MacroSet.Macros.Add(macro);
+            FileInclusionRule rule = p.FileInclusionRuleset.GetNewRule();
+            rule.RuleName = "Main";
+            rule.File = Path.Combine(_dir, "App.exe");
+            rule.DownloadGroup = "Extras";
+            p.FileInclusionRuleset.Rules.Add(rule);
+            FileAssociation association = p.InstallationSettings.GetNewFileAssociation();
+            association.Description = "ZaldaRo file";
+            p.InstallationSettings.FileAssociations.Add(association);
             string file = Path.Combine(_dir, "App.cmproj");
             p.Save(file);
             return new Project(file);
@@ -87,6 +95,10 @@ namespace ZaldaRo.Presentation.Tests
             { "Updates", "veMinimumVersion", "MinimumVersion", "2.0.1.5" },
             { "Build", "txtCertUrl", "SigningCertificateTimestamp", "http://ts2.example" },
             { "Properties", "cmbDebugOrRelease", "DebugOrRelease", DebugOrRelease.Release },
+            { "Rule", "cmbFileGroup", "DownloadGroup", "Help" },
+            { "Association", "_descriptionTextBox", "Description", "Other file" },
+            { "Macro", "_defaultValueTextBox", "DefaultValue", "2.0" },
+            { "Scheme", "_descriptionTextBox", "Description", "Debug build" },
         };
 
         [Theory]
@@ -95,30 +107,36 @@ namespace ZaldaRo.Presentation.Tests
         {
             Project project = LoadProject();
             UiMapperControl editor;
-            object node;
+            Func<Project, object> nodeOf;
             switch (page)
             {
-                case "General": editor = new GeneralInformationEditor(); node = project.GeneralInformation; break;
-                case "Output": editor = new OutputSettingsEditor(); node = project.GeneralInformation; break;
-                case "Files": editor = new FileInclusionRulesetEditor(); node = project.FileInclusionRuleset; break;
-                case "Trust": editor = new TrustLevelsEditor(); node = project.InstallationSettings; break;
-                case "Advanced": editor = new AdvancedOptionsEditor(); node = project.InstallationSettings; break;
-                case "Updates": editor = new UpdateSettingsEditor(); node = project.UpdateSettings; break;
-                case "Build": editor = new BuildSettingsEditor(); node = project.BuildSettings; break;
-                default: editor = new ProjectPropertiesEditor(); node = project.Properties; break;
+                case "General": editor = new GeneralInformationEditor(); nodeOf = q => q.GeneralInformation; break;
+                case "Output": editor = new OutputSettingsEditor(); nodeOf = q => q.GeneralInformation; break;
+                case "Files": editor = new FileInclusionRulesetEditor(); nodeOf = q => q.FileInclusionRuleset; break;
+                case "Trust": editor = new TrustLevelsEditor(); nodeOf = q => q.InstallationSettings; break;
+                case "Advanced": editor = new AdvancedOptionsEditor(); nodeOf = q => q.InstallationSettings; break;
+                case "Updates": editor = new UpdateSettingsEditor(); nodeOf = q => q.UpdateSettings; break;
+                case "Build": editor = new BuildSettingsEditor(); nodeOf = q => q.BuildSettings; break;
+                case "Properties": editor = new ProjectPropertiesEditor(); nodeOf = q => q.Properties; break;
+                case "Rule": editor = new FileInclusionRuleEditor(new StringCollection { "Extras", "Help" }); nodeOf = q => q.FileInclusionRuleset.Rules[0]; break;
+                case "Association": editor = new FileAssociationEditor(new string[0], new string[0]); nodeOf = q => q.InstallationSettings.FileAssociations[0]; break;
+                case "Macro": editor = new MacroEditor(project.MacroSet.Schemes, new string[0]); nodeOf = q => q.MacroSet.Macros[0]; break;
+                default: editor = new MacroSchemeEditor(new string[0]); nodeOf = q => q.MacroSet.Schemes[0]; break;
             }
+            object node = nodeOf(project);
             if (editor is ProjectNodeEditor) ((ProjectNodeEditor)editor).CurrentProject = project;
             _host.Controls.Add(editor);
             Control control = editor.Controls.Find(controlName, true)[0];
 
+            int changes = 0;
+            editor.ObjectChanged += delegate { changes++; };
             editor.LoadObject(node);
             object original = Read(node, property);
             Assert.Equal(original, Get(control));
             Assert.NotEqual(original, entered);
             Assert.False(editor.IsObjectDirty);
+            Assert.Equal(0, changes);
 
-            int changes = 0;
-            editor.ObjectChanged += delegate { changes++; };
             Set(control, entered);
             Assert.True(changes > 0);
             Assert.True(editor.IsObjectDirty);
@@ -133,11 +151,9 @@ namespace ZaldaRo.Presentation.Tests
             Assert.Equal(entered, Read(node, property));
 
             project.Save();
-            Project reloaded = new Project(project.Filename);
-            object reloadedNode = reloaded.GetType().GetProperty(node.GetType().Name == "GeneralInformation" ? "GeneralInformation" : node.GetType().Name == "ProjectProperties" ? "Properties" : node.GetType().Name).GetValue(reloaded, null);
-            Assert.Equal(entered, Read(reloadedNode, property));
+            Assert.Equal(entered, Read(nodeOf(new Project(project.Filename)), property));
         }
-    
+
         /// <summary>
         /// Shows the dialog, clicks OK and returns how many message boxes it raised; a timer
         /// closes each one, so no modal box stays open.
