@@ -5,7 +5,7 @@ using ZaldaRo.Presentation.Forms;
 
 namespace ZaldaRo.Presentation
 {
-    public partial class BuildSettingsEditor : ZaldaRo.Presentation.Controls.UiMapperControl
+    public partial class BuildSettingsEditor : ProjectNodeEditor
     {
         public BuildSettingsEditor()
         {
@@ -29,6 +29,11 @@ namespace ZaldaRo.Presentation
         protected override string GetMapperName()
         {
             return "BuildSettingsEditor";
+        }
+
+        public override string DisplayName
+        {
+            get { return "Build"; }
         }
 
         protected override void InitialiseMaps(ObjectUiMapCollection maps)
