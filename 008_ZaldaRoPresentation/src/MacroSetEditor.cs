@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZaldaRo.Configuration;
 using ZaldaRo.ManifestBuilder;
+using ZaldaRo.Presentation.Controls;
 using ZaldaRo.Presentation.Forms;
 
 namespace ZaldaRo.Presentation
@@ -147,7 +148,7 @@ namespace ZaldaRo.Presentation
         {
             if (list.SelectedItems.Count == 0)
             {
-                MessageBox.Show("Please select an entry first");
+                StdMessageBox.ShowWarning("Please select an entry first");
                 return null;
             }
             return list.SelectedItems[0].Tag;
@@ -180,11 +181,8 @@ namespace ZaldaRo.Presentation
             MacroScheme scheme = Selected(_schemesList) as MacroScheme;
             if (scheme == null) return;
 
-            // MacroSet renames the macros' values with the scheme; the active name follows here.
-            string oldName = scheme.Name;
             if (ShowEditor(new MacroSchemeEditor(OtherNames(_schemesList, scheme)), scheme, "Edit Macro Scheme", false))
             {
-                if (MacroSet.ActiveSchemeName == oldName) MacroSet.ActiveSchemeName = scheme.Name;
                 Changed();
             }
         }
@@ -195,10 +193,6 @@ namespace ZaldaRo.Presentation
             if (scheme == null) return;
 
             MacroSet.Schemes.Remove(scheme);
-            foreach (Macro macro in MacroSet.Macros)
-            {
-                macro.Values.RemoveAll(value => value.SchemeName == scheme.Name);
-            }
             Changed();
         }
 

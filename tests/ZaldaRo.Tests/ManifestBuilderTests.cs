@@ -110,7 +110,7 @@ namespace ZaldaRo.Tests
             }
             var errors = new ValidationErrorCollection();
 
-            new ProjectBuilder(t.Reload(), true, createOutputDir: noEntryPoint, false, false).Validate(errors);
+            new ManifestBuilder.ProjectBuilder(t.Reload(), true, createOutputDir: noEntryPoint, false, false).Validate(errors);
 
             Assert.Contains(errors.Errors, e => e.Message.Contains(message));
             Assert.False(Directory.Exists(Path.Combine(t.Root, "out")));
@@ -232,7 +232,7 @@ namespace ZaldaRo.Tests
         public ValidationErrorCollection Build()
         {
             var errors = new ValidationErrorCollection();
-            new ProjectBuilder(Reload(), overwriteManifests: true, createOutputDir: true,
+            new ManifestBuilder.ProjectBuilder(Reload(), overwriteManifests: true, createOutputDir: true,
                 launchPublishPage: false, launchOutputDirectory: false).Build(errors, out _);
             return errors;
         }
