@@ -26,11 +26,11 @@ namespace ZaldaRo.Presentation
             Size = new Size(670, 340);
 
             InitialiseMapper();
-            ObjectLoaded += MacroSetEditor_ObjectLoaded;
         }
 
-        private void MacroSetEditor_ObjectLoaded(object sender, EventArgs e)
+        protected override void OnObjectLoaded()
         {
+            base.OnObjectLoaded();
             RefreshLists();
         }
 

@@ -28,11 +28,7 @@ namespace ZaldaRo.Presentation.Tests
 
         public void Dispose()
         {
-            if (_form != null)
-            {
-                typeof(FrmMain).GetField("_isProjectDirty", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_form, false);
-                _form.Dispose();
-            }
+            if (_form != null) _form.Dispose();
             ResetPreferences();
             Directory.Delete(_dir, true);
         }
