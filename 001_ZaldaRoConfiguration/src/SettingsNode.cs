@@ -299,7 +299,7 @@ namespace ZaldaRo.Configuration
         private string GetRelativePath(string fullPath)
         {
 			
-			string basePath = Path.GetDirectoryName( _settingsFile.SaveFilename );
+			string basePath = Path.GetDirectoryName( Path.GetFullPath(_settingsFile.SaveFilename) );
 			
 			basePath = basePath.TrimEnd(Path.DirectorySeparatorChar);
 

@@ -656,10 +656,10 @@ namespace ZaldaRo.ManifestBuilder
                 // Strips the rule directory and its separator, then the file name, leaving the
                 // subfolder path. Example: directory "C:\out\", file "C:\out\img\a.png" gives
                 // "img\a.png", then "img\", then "img" after trimming.
-                string relativeDir = file.Substring(directory.TrimEnd('\\').Length + 1);
+                string relativeDir = file.Substring(directory.TrimEnd('\\', Path.DirectorySeparatorChar).Length + 1);
                 string fn = Path.GetFileName(file);
                 relativeDir = relativeDir.Substring(0, relativeDir.Length - fn.Length);
-                relativeDir = relativeDir.TrimEnd('\\');
+                relativeDir = relativeDir.TrimEnd('\\', Path.DirectorySeparatorChar);
                 // A file directly in the rule directory leaves an empty relative path, so its
                 // install directory stays as the rule set it.
                 if (relativeDir.Length <= 0)

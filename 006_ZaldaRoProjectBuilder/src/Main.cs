@@ -304,7 +304,7 @@ namespace ZaldaRo.ProjectBuilder
 					_projectFile = args[0];
 					if (!File.Exists(_projectFile))
 					{
-						ArgsError(String.Format("Project file [{0}] not found", _projectFile));
+						Error(String.Format("Project file [{0}] not found", _projectFile), ReturnCodes.RC_PROJ_FILE_NOT_FOUND);
 					}
 					break;
 			}

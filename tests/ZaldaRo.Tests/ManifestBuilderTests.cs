@@ -98,6 +98,58 @@ namespace ZaldaRo.Tests
             Assert.True(File.Exists(Path.Combine(outDir, "live-" + t.Project.Properties.DebugOrRelease + ".htm")));
         }
 
+        [Fact]
+        public void MaintainedFolderGivesTheSameInstallFolderWithOrWithoutTrailingSeparator()
+        {
+            using var t = new TempProject();
+            string src = Path.Combine(t.Root, "src");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(src, "img")).FullName, "a.dat"), "image");
+
+            string[] Entries(string directory)
+            {
+                // Each build reloads the project, so the rule is taken from the current one.
+                var rule = t.Project.FileInclusionRuleset.Rules[0];
+                rule.Recursive = true;
+                rule.MaintainFolders = true;
+                rule.Directory = directory;
+                Assert.Empty(t.Build().Errors);
+                string manifest = Path.Combine(t.Root, "out", "live", t.ExeName.Version.ToString(), "ZaldaRo.Core.exe.manifest");
+                return ManifestReader.ReadManifest(manifest, false).FileReferences.Cast<FileReference>()
+                    .Select(f => f.TargetPath.Replace('\\', '/')).OrderBy(p => p).ToArray();
+            }
+
+            string[] entries = Entries(src);
+            Assert.Contains("img/a.dat", entries);
+            Assert.Equal(entries, Entries(src + Path.DirectorySeparatorChar));
+        }
+
+        /// <summary>
+        /// A project saved through a file name relative to the current folder, as the command-line
+        /// builder's UpdateProject and the editor do when given one, keeps its paths relative.
+        /// </summary>
+        [Fact]
+        public void ProjectSavedThroughARelativeFileNameKeepsRelativePaths()
+        {
+            using var t = new TempProject();
+            t.Reload();
+            string current = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(t.Root);
+            try
+            {
+                t.Project.Save(Path.Combine("deploy", "TestApp.cmproj"));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(current);
+            }
+
+            string xml = File.ReadAllText(Path.Combine(t.Root, "deploy", "TestApp.cmproj"));
+            Assert.DoesNotContain(t.Root, xml);
+            string up = "." + Path.DirectorySeparatorChar + ".." + Path.DirectorySeparatorChar;
+            Assert.Contains("ExeFilename_relative=\"" + up + Path.Combine("src", "ZaldaRo.Core.exe") + "\"", xml);
+            Assert.Contains("Directory_relative=\"" + up + "src\"", xml);
+        }
+
         [Theory]
         [InlineData(true, "Entry Point")]
         [InlineData(false, "does not exist")]

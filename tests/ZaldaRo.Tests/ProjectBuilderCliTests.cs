@@ -109,7 +109,6 @@ namespace ZaldaRo.Tests
 
         [Theory]
         [InlineData("No arguments supplied")]
-        [InlineData("Project file [no-such.cmproj] not found", "no-such.cmproj")]
         [InlineData("Unrecognised argument [/x]", "{p}", "/x")]
         [InlineData("Error processing version:", "{p}", "/v", "1.x")]
         [InlineData("/useDotDeploy must be followed by true or false", "{p}", "/useDotDeploy", "maybe")]
@@ -122,6 +121,15 @@ namespace ZaldaRo.Tests
             Assert.Equal(10, code);
             Assert.Contains(message, output);
             Assert.Contains("Project Overrides:", output);
+            Assert.DoesNotContain("License error code", output);
+        }
+
+        [Fact]
+        public void MissingProjectFileExitsTwenty()
+        {
+            var (code, output) = Run("no-such.cmproj", "/release");
+            Assert.Equal(20, code);
+            Assert.Contains("Project file [no-such.cmproj] not found", output);
             Assert.DoesNotContain("License error code", output);
         }
 
