@@ -21,9 +21,10 @@ namespace ZaldaRo.Presentation
 
         public MacroSetEditor()
         {
+            // Sized first, so the anchored controls added below keep their distance from the right edge.
+            Size = new Size(670, 340);
             _schemesList = AddList("Macro Schemes", 0, "Description", "Scheme", AddScheme_Click, EditScheme_Click, RemoveScheme_Click);
             _macrosList = AddList("Macros", 170, "Value in Active Scheme", "Macro", AddMacro_Click, EditMacro_Click, RemoveMacro_Click);
-            Size = new Size(670, 340);
 
             InitialiseMapper();
         }

@@ -35,6 +35,8 @@ namespace ZaldaRo.Presentation
             _pagePanel.AutoScroll = true;
             foreach (ProjectNodeEditor page in _pages)
             {
+                // The designed size is the least a page is shown at, so the panel scrolls when it is smaller.
+                page.MinimumSize = page.Size;
                 page.Dock = DockStyle.Fill;
                 page.ObjectChanged += Page_ObjectChanged;
                 _pagePanel.Controls.Add(page);
@@ -124,6 +126,7 @@ namespace ZaldaRo.Presentation
             {
                 page.Visible = page == SelectedPage;
             }
+            _pagePanel.AutoScrollMinSize = SelectedPage.MinimumSize;
             _helpArea.ActiveHelpControl = SelectedPage;
         }
 

@@ -83,11 +83,36 @@ namespace ZaldaRo.Presentation.Tests
             Assert.Equal(("My Application", "1.0.0.0", "msil", true),
                 (project.GeneralInformation.ApplicationName, project.GeneralInformation.ApplicationVersion.ToString(),
                  project.Properties.Processor, project.UpdateSettings.UpdatesEnabled));
-            Assert.Equal((DeploymentPageGenerationMode.Auto, DeploymentPageOutputMode.Auto, SigningCertificateType.NoCertificate),
+            Assert.Equal((DeploymentPageGenerationMode.Auto, DeploymentPageOutputMode.Auto, SigningCertificateType.File),
                 (project.BuildSettings.DeploymentPageGenerationMode, project.BuildSettings.DeploymentPageOutputMode,
                  project.BuildSettings.SigningCertificateType));
             Assert.Same(project, Project.CurrentProject);
             Assert.Equal("ZaldaRo [New Project*]", _form.Text);
+        }
+
+        [Fact]
+        public void NewProjectSignsWithTheCertificateNamedOnTheBuildPage()
+        {
+            string pfx = Path.Combine(_dir, "key.pfx");
+            // Mono reads a PKCS#12 file only in the older 3DES form.
+            var openssl = System.Diagnostics.Process.Start("/bin/sh", "-c \"cd '" + _dir + "' && " +
+                "openssl req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 1 -subj /CN=ZaldaRo 2>/dev/null && " +
+                "openssl pkcs12 -export -in cert.pem -inkey key.pem -out key.pfx -passout pass:secret -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1\"");
+            openssl.WaitForExit();
+            Project project = FrmMain.CreateNewProject();
+            BuildSettingsEditor page = new BuildSettingsEditor();
+            page.CurrentProject = project;
+            page.LoadObject(project.BuildSettings);
+            page.Controls.Find("txtSigningCert", true)[0].Text = pfx;
+            page.Controls.Find("txtCertPwd", true)[0].Text = "secret";
+            page.SaveObject();
+
+            var errors = new ValidationErrorCollection();
+            var descriptor = new ManifestBuilder.ProjectResolver(project, errors).ResolveDeploymentManifest(errors);
+
+            Assert.Equal(new System.Security.Cryptography.X509Certificates.X509Certificate2(pfx, "secret").Thumbprint,
+                descriptor.SigningCertificate.Thumbprint);
+            Assert.DoesNotContain(errors.Errors, e => e.Message.Contains("Signing Certificate"));
         }
 
         [Fact]

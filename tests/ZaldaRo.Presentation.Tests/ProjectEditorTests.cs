@@ -102,7 +102,10 @@ namespace ZaldaRo.Presentation.Tests
                 if (dialog.Visible) dialog.Close();
             };
             timer.Start();
-            Find<Button>(_editor.MacroSetEditor, button).PerformClick();
+            // Only a button drawn inside the page can be clicked by the user.
+            Button shown = Find<Button>(_editor.MacroSetEditor, button);
+            Assert.True(_editor.MacroSetEditor.ClientRectangle.Contains(shown.Bounds), shown.Bounds + " lies outside the page");
+            shown.PerformClick();
             timer.Dispose();
         }
 
@@ -143,6 +146,9 @@ namespace ZaldaRo.Presentation.Tests
                 Assert.Equal(1, items.Count(p => p.Visible));
                 Assert.Equal(page.Context, _editor.CurrentHelpContext);
                 Assert.Same(page, help.ActiveHelpControl);
+                // However small the area, the panel scrolls over the whole page and every field lies on it.
+                Assert.True(page.Parent.DisplayRectangle.Contains(page.Bounds), page.Bounds + " beyond " + page.Parent.DisplayRectangle);
+                Assert.All(page.Controls.Cast<Control>(), c => Assert.True(page.ClientRectangle.Contains(c.Bounds), c.Name + " " + c.Bounds));
             }
             Assert.Equal(items.Length, items.Select(p => p.Context).Distinct().Count());
 

@@ -796,7 +796,7 @@ namespace ZaldaRo.ProjectEditor
 				DeploymentPageGenerationMode = global::ZaldaRo.Core.DeploymentPageGenerationMode.Auto,
 				DeploymentPageOutputMode = global::ZaldaRo.Core.DeploymentPageOutputMode.Auto,
 				DeploymentPageTemplate = "",
-				SigningCertificateType = global::ZaldaRo.Core.SigningCertificateType.NoCertificate,
+				SigningCertificateType = global::ZaldaRo.Core.SigningCertificateType.File,
 				SigningCertificate = "",
 				SigningCertificateThumbprint = "",
 				SigningCertificatePwd = "",
