@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using ZaldaRo.Configuration;
@@ -254,8 +253,7 @@ namespace ZaldaRo.Presentation.Tests
         public void PreferencesSurviveSaveAndNewLoad()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
-            FieldInfo instance = typeof(Preferences).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
-            instance.SetValue(null, null);
+            FrmMainTests.ResetPreferences();
             int changes = 0;
             EventHandler changed = delegate { changes++; };
             Preferences.ValuesChanged += changed;
@@ -270,13 +268,13 @@ namespace ZaldaRo.Presentation.Tests
             Preferences.ValuesChanged -= changed;
             Assert.Equal(names.Length + 1, changes);
 
-            instance.SetValue(null, null);
+            FrmMainTests.ResetPreferences();
             PreferencesNode loaded = Preferences.Values;
             Assert.NotSame(values, loaded);
             Assert.Equal(StartUpAction.LastProject, loaded.StartUpAction);
             foreach (string name in names)
                 Assert.Equal(Read(values, name), Read(loaded, name));
-            instance.SetValue(null, null);
+            FrmMainTests.ResetPreferences();
         }
 
         [Fact]

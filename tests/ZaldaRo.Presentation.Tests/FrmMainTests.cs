@@ -33,7 +33,10 @@ namespace ZaldaRo.Presentation.Tests
             Directory.Delete(_dir, true);
         }
 
-        private static void ResetPreferences()
+        /// <summary>
+        /// Drops the loaded preferences, so the next use reads them from XDG_CONFIG_HOME again.
+        /// </summary>
+        internal static void ResetPreferences()
         {
             typeof(Preferences).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }

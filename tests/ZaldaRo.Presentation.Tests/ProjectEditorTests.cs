@@ -25,7 +25,7 @@ namespace ZaldaRo.Presentation.Tests
         {
             Directory.CreateDirectory(_dir);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _dir);
-            ResetPreferences();
+            FrmMainTests.ResetPreferences();
 
             Project p = new Project();
             p.GeneralInformation.CompanyName = "Contoso";
@@ -59,13 +59,8 @@ namespace ZaldaRo.Presentation.Tests
         public void Dispose()
         {
             _host.Dispose();
-            ResetPreferences();
+            FrmMainTests.ResetPreferences();
             Directory.Delete(_dir, true);
-        }
-
-        private static void ResetPreferences()
-        {
-            typeof(Preferences).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         private static T Find<T>(Control parent, string name = null) where T : Control
@@ -155,7 +150,7 @@ namespace ZaldaRo.Presentation.Tests
             Assert.True(help.Visible);
             typeof(HelpArea).GetMethod("CloseHelpLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(help, new object[] { null, null });
             Assert.False(help.Visible);
-            ResetPreferences();
+            FrmMainTests.ResetPreferences();
             Assert.False(Preferences.Values.ShowHelpPanel);
         }
 
