@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml;
 using ZaldaRo.Core;
 
@@ -142,8 +144,7 @@ namespace ZaldaRo.Configuration
         private string _signingCertificatePwd = "";
 
         /// <summary>
-        /// Loaded and saved with LoadString and SaveString like the other text attributes, so it is
-        /// held in the settings file in the same form as they are.
+        /// Held in the settings file encrypted for the current user; see ProtectPwd.
         /// </summary>
         public string SigningCertificatePwd
         {
@@ -192,7 +193,7 @@ namespace ZaldaRo.Configuration
             _signingCertificate = LoadPath(settingsNode, SIGNING_CERTIFICATE_ATTRIBUTE);
             _signingCertificateThumbprint = LoadString(settingsNode, SIGNING_CERTIFICATE_THUMBPRINT_ATTRIBUTE);
             _signingCertificateDisplayString = LoadString(settingsNode, SIGNING_CERTIFICATE_DISPLAY_STRING_ATTRIBUTE);
-            _signingCertificatePwd = LoadString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE);
+            _signingCertificatePwd = UnprotectPwd(LoadString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE));
             _signingCertificateTimestamp = LoadString(settingsNode, SIGNING_CERTIFICATE_TIMESTAMP_ATTRIBUTE);
             _signManifests = LoadBoolean(settingsNode, SIGN_MANIFESTS_ATTRIBUTE, true);
             _signingCertificateType = LoadEnum<SigningCertificateType>(settingsNode, SIGNING_CERTIFICATE_TYPE_ATTRIBUTE, SigningCertificateType.File);
@@ -212,11 +213,43 @@ namespace ZaldaRo.Configuration
             SavePath(settingsNode, SIGNING_CERTIFICATE_ATTRIBUTE, _signingCertificate);
             SaveString(settingsNode, SIGNING_CERTIFICATE_THUMBPRINT_ATTRIBUTE, _signingCertificateThumbprint);
             SaveString(settingsNode, SIGNING_CERTIFICATE_DISPLAY_STRING_ATTRIBUTE, _signingCertificateDisplayString);
-            SaveString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE, _signingCertificatePwd);
+            SaveString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE, ProtectPwd(_signingCertificatePwd));
             SaveString(settingsNode, SIGNING_CERTIFICATE_TIMESTAMP_ATTRIBUTE, _signingCertificateTimestamp);
             SaveValue(settingsNode, SIGN_MANIFESTS_ATTRIBUTE, _signManifests);
             SaveValue(settingsNode, SIGNING_CERTIFICATE_TYPE_ATTRIBUTE, _signingCertificateType);
             SaveValue(settingsNode, SIGNING_CERTIFICATE_FORCE_SHA1_ATTRIBUTE, _signingCertificateForceSha1);
+        }
+
+        /// <summary>
+        /// Encrypts the password for the current user (DPAPI), so the file does not hold it as
+        /// text. Where the platform has no DPAPI the text is written as it is.
+        /// </summary>
+        private static string ProtectPwd(string pwd)
+        {
+            try
+            {
+                return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwd), null, DataProtectionScope.CurrentUser));
+            }
+            catch (PlatformNotSupportedException)
+            {
+                return pwd;
+            }
+        }
+
+        /// <summary>
+        /// Text that does not decrypt, such as a password written by an earlier version, is the
+        /// password itself.
+        /// </summary>
+        private static string UnprotectPwd(string text)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(text), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return text;
+            }
         }
 
         public override void Validate(ValidationErrorCollection errors)

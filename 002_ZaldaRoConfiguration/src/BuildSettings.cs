@@ -2,6 +2,8 @@ using System.Xml;
 using ZaldaRo.Libraries.Core;
 using BrisaLin.Core;
 using System;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace ZaldaRo.Configuration
 {
@@ -20,7 +22,7 @@ namespace ZaldaRo.Configuration
         private const string SIGN_MANIFESTS_ATTRIBUTE = "SignManifests";
         private const string SIGNING_CERTIFICATE_ATTRIBUTE = "SigningCertificate";
         /// <summary>
-        /// The certificate password is written and read as a plain attribute string.
+        /// The certificate password is written encrypted for the current user; see ProtectPwd.
         /// </summary>
         private const string SIGNING_CERTIFICATE_PWD_ATTRIBUTE = "SigningCertificatePwd";
         private const string SIGNING_CERTIFICATE_TIMESTAMP_ATTRIBUTE = "SigningCertificateTimestamp";
@@ -105,7 +107,7 @@ namespace ZaldaRo.Configuration
             _deploymentPageOutputMode = LoadEnum(settingsNode, DEPLOYMENT_PAGE_OUTPUT_MODE_ATTRIBUTE, DeploymentPageOutputMode.SameAsApplication);
 
             _signingCertificate = LoadPath(settingsNode, SIGNING_CERTIFICATE_ATTRIBUTE);
-            _signingCertificatePwd = LoadString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE);
+            _signingCertificatePwd = UnprotectPwd(LoadString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE));
             _signingCertificateTimestamp = LoadString(settingsNode, SIGNING_CERTIFICATE_TIMESTAMP_ATTRIBUTE);
             _signManifests = LoadBoolean(settingsNode, SIGN_MANIFESTS_ATTRIBUTE, true);
         }
@@ -118,9 +120,41 @@ namespace ZaldaRo.Configuration
             SaveValue(settingsNode, DEPLOYMENT_PAGE_GENERATION_MODE_ATTRIBUTE, _deploymentPageGenerationMode);
 
             SavePath(settingsNode, SIGNING_CERTIFICATE_ATTRIBUTE, _signingCertificate);
-            SaveString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE, _signingCertificatePwd);
+            SaveString(settingsNode, SIGNING_CERTIFICATE_PWD_ATTRIBUTE, ProtectPwd(_signingCertificatePwd));
             SaveString(settingsNode, SIGNING_CERTIFICATE_TIMESTAMP_ATTRIBUTE, _signingCertificateTimestamp);
             SaveValue(settingsNode, SIGN_MANIFESTS_ATTRIBUTE, _signManifests);
+        }
+
+        /// <summary>
+        /// Encrypts the password for the current user (DPAPI), so the file does not hold it as
+        /// text. Where the platform has no DPAPI the text is written as it is.
+        /// </summary>
+        private static string ProtectPwd(string pwd)
+        {
+            try
+            {
+                return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwd), null, DataProtectionScope.CurrentUser));
+            }
+            catch (PlatformNotSupportedException)
+            {
+                return pwd;
+            }
+        }
+
+        /// <summary>
+        /// Text that does not decrypt, such as a password written by an earlier version, is the
+        /// password itself.
+        /// </summary>
+        private static string UnprotectPwd(string text)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(text), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                return text;
+            }
         }
 
         public override void Validate(ValidationErrorCollection errors)

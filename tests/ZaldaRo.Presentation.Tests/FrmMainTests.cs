@@ -109,6 +109,10 @@ namespace ZaldaRo.Presentation.Tests
             page.Controls.Find("txtSigningCert", true)[0].Text = pfx;
             page.Controls.Find("txtCertPwd", true)[0].Text = "secret";
             page.SaveObject();
+            string file = Path.Combine(_dir, "Signed.cmproj");
+            project.Save(file);
+            Assert.DoesNotContain("secret", File.ReadAllText(file));
+            project = new Project(file);
 
             var errors = new ValidationErrorCollection();
             var descriptor = new ManifestBuilder.ProjectResolver(project, errors).ResolveDeploymentManifest(errors);
