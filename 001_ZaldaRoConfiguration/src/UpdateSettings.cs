@@ -97,8 +97,8 @@ namespace ZaldaRo.Configuration
         }
 
         /// <summary>
-        /// Missing or malformed values take the defaults given here and never throw, except
-        /// MinimumVersion, which is passed on as raw text.
+        /// Missing or malformed values take the defaults given here and never throw. MinimumVersion
+        /// text that is present is passed on as it is.
         /// </summary>
         public override void Load(XmlElement settingsNode)
         {
@@ -106,8 +106,8 @@ namespace ZaldaRo.Configuration
             _enforceMinimumVersion = LoadBoolean(settingsNode, ENFORCE_MINIMUM_VERSION_ATTRIBUTE, false);
             _enforceLatestVersion = LoadBoolean(settingsNode, ENFORCE_LATEST_VERSION_ATTRIBUTE, false);
             _foregroundUpdates = LoadBoolean(settingsNode, FOREGROUND_UPDATES_ATTRIBUTE, true);
-            // No default is applied, so an absent attribute hands "" to WildCardVersion.
-            _minimumVersion = new WildCardVersion(LoadString(settingsNode, MINIMUM_VERSION_ATTRIBUTE));
+            // An absent attribute gives 1.0.0.0, the version a new WildCardVersion has.
+            _minimumVersion = new WildCardVersion(LoadString(settingsNode, MINIMUM_VERSION_ATTRIBUTE, "1.0.0.0"));
             // The interval is a count of UpdateIntervalUnit, so 7 with Days means seven days; no
             // range is enforced here.
             _updateInterval = LoadInteger(settingsNode, UPDATE_INTERVAL_ATTRIBUTE, 0);

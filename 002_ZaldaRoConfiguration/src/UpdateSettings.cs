@@ -87,7 +87,7 @@ namespace ZaldaRo.Configuration
             _enforceMinimumVersion = LoadBoolean(settingsNode, ENFORCE_MINIMUM_VERSION_ATTRIBUTE, false);
             _enforceLatestVersion = LoadBoolean(settingsNode, ENFORCE_LATEST_VERSION_ATTRIBUTE, false);
             _foregroundUpdates = LoadBoolean(settingsNode, FOREGROUND_UPDATES_ATTRIBUTE, true);
-            _minimumVersion = new WildCardVersion(LoadString(settingsNode, MINIMUM_VERSION_ATTRIBUTE));
+            _minimumVersion = new WildCardVersion(LoadString(settingsNode, MINIMUM_VERSION_ATTRIBUTE, "1.0.0.0"));
             // Interval defaults to 0 when absent; it counts in UpdateIntervalUnit, so 7 with Days
             // means seven days.
             _updateInterval = LoadInteger(settingsNode, UPDATE_INTERVAL_ATTRIBUTE, 0);

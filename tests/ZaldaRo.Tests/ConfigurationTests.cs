@@ -142,6 +142,18 @@ namespace ZaldaRo.Tests
             Assert.Equal(PathIn("out"), new Project(file).GeneralInformation.ManifestOutputDirectory);
         }
 
+        [Fact]
+        public void MissingMinimumVersionLoadsAsTheNewProjectDefault()
+        {
+            var project = new Project();
+            project.UpdateSettings.MinimumVersion = new WildCardVersion(2, 0, 0, 0);
+            string file = PathIn("NoMinimum.cmproj");
+            project.Save(file);
+            File.WriteAllText(file, File.ReadAllText(file).Replace(" MinimumVersion=\"2.0.0.0\"", ""));
+
+            Assert.Equal("1.0.0.0", new Project(file).UpdateSettings.MinimumVersion.ToString());
+        }
+
         [Theory]
         [InlineData("not xml at all")]
         [InlineData("<OtherRoot version=\"2.12\"><GeneralSettings ApplicationName=\"X\" /></OtherRoot>")]
