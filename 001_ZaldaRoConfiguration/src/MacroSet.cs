@@ -23,7 +23,8 @@ namespace ZaldaRo.Configuration
 
         /// <summary>
         /// Subscribes to schemes when they are added and unsubscribes when they are removed. A
-        /// Reset action carries no OldItems, so a Clear leaves the handlers attached.
+        /// Reset action carries no OldItems, so a Clear leaves the handlers attached, and
+        /// OnSchemeNameChanged ignores a scheme that is no longer in the set.
         /// </summary>
         private void SchemesCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
@@ -149,6 +150,7 @@ namespace ZaldaRo.Configuration
         #region EventHandlers
         private void OnSchemeNameChanged(object sender, MacroScheme.SchemeNameEventArgs args)
         {
+            if (!_schemes.Contains((MacroScheme) sender)) return;
             foreach (var macro in _macros)
             {
                 macro.SchemeNameChanged(args.OldName, args.NewName);
