@@ -186,6 +186,20 @@ namespace ZaldaRo.Presentation.Tests
         }
 
         [Fact]
+        public void CutKeyInATextFieldIsLeftToTheField()
+        {
+            _form = new FrmMain();
+            Call("NewProject");
+            TextBox field = (TextBox)_form.Controls.Find("txtCompanyName", true)[0];
+            Message key = Message.Create(field.Handle, 0x100, (IntPtr)Keys.X, IntPtr.Zero);
+            object[] args = { key, Keys.Control | Keys.X };
+
+            bool taken = (bool)typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(field, args);
+
+            Assert.False(taken);
+        }
+
+        [Fact]
         public void PreferencesDialogSavesWhatItMaps()
         {
             bool overwrite = Preferences.Values.OverwriteManifests;

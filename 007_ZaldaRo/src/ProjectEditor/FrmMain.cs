@@ -131,12 +131,13 @@ namespace ZaldaRo.ProjectEditor
 		}
 
 		/// <summary>
-		/// Does nothing without a project. Otherwise, choosing a scheme counts as an unsaved edit
-		/// and refreshes the resolved file list and the macro editor.
+		/// Does nothing without a project or schemes (the placeholder entry is no scheme).
+		/// Otherwise, choosing a scheme counts as an unsaved edit and refreshes the resolved file
+		/// list and the macro editor.
 		/// </summary>
 		private void _activeMacroScheme_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (this._currentProject != null)
+			if (this._currentProject != null && MacroManager.CurrentProjectMacroSchemes.Count > 0)
 			{
 				this._currentProject.MacroSet.ActiveSchemeName = this._activeMacroSchemeCombo.SelectedItem as string;
 				this._isProjectDirty = true;
@@ -401,6 +402,8 @@ namespace ZaldaRo.ProjectEditor
 					break;
 
 				case DialogResult.No:
+					// The edits are given up, so a close that follows does not ask again.
+					this._isProjectDirty = false;
 					return true;
 			}
 
@@ -417,7 +420,7 @@ namespace ZaldaRo.ProjectEditor
 
 		private void OpenProject()
 		{
-			OpenFileDialog dlg = new OpenFileDialog();
+			using OpenFileDialog dlg = new OpenFileDialog();
 			this.InitialiseFileDialog(dlg);
 			dlg.CheckFileExists = true;
 			dlg.Multiselect = false;
@@ -476,7 +479,7 @@ namespace ZaldaRo.ProjectEditor
 
 		private bool SaveProjectAs()
 		{
-			SaveFileDialog dlg = new SaveFileDialog();
+			using SaveFileDialog dlg = new SaveFileDialog();
 			this.InitialiseFileDialog(dlg);
 			dlg.Title = "Select Save Location";
 			dlg.CreatePrompt = false;
@@ -752,13 +755,13 @@ namespace ZaldaRo.ProjectEditor
 
 		private void ShowAbout()
 		{
-			DlgAbout dlg = new DlgAbout();
+			using DlgAbout dlg = new DlgAbout();
 			dlg.ShowDialog(this);
 		}
 
 		private void preferencesMainMenuItem_Click(object sender, System.EventArgs e)
 		{
-			DlgPreferences dlg = new DlgPreferences();
+			using DlgPreferences dlg = new DlgPreferences();
 
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
@@ -769,7 +772,7 @@ namespace ZaldaRo.ProjectEditor
 		private void propertiesMainMenuItem_Click(object sender, System.EventArgs e)
 		{
 			ProjectPropertiesEditor editor = new ProjectPropertiesEditor();
-			UiMapperForm mapForm = new UiMapperForm(editor, "Project Properties");
+			using UiMapperForm mapForm = new UiMapperForm(editor, "Project Properties");
 			// Requires a current project. The project is marked dirty only when the dialog reports
 			// an edit.
 			editor.LoadObject(this._currentProject.Properties);
@@ -1111,7 +1114,7 @@ namespace ZaldaRo.ProjectEditor
 			// exitMainMenuItem
 			// 
 			this.exitMainMenuItem.Name = "exitMainMenuItem";
-			this.exitMainMenuItem.ShortcutKeys = ((Keys)((Keys.Control | Keys.X)));
+			this.exitMainMenuItem.ShortcutKeys = ((Keys)((Keys.Alt | Keys.F4)));
 			this.exitMainMenuItem.Size = new System.Drawing.Size(155, 22);
 			this.exitMainMenuItem.Text = "E&xit";
 			this.exitMainMenuItem.Click += new System.EventHandler(this.exitMainMenuItem_Click);

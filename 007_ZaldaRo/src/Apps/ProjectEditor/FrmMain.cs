@@ -250,7 +250,7 @@ namespace ZaldaRo.Apps.ProjectEditor
 			// exitMainMenuItem
 			//
 			this.exitMainMenuItem.Name = "exitMainMenuItem";
-			this.exitMainMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X;
+			this.exitMainMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.F4;
 			this.exitMainMenuItem.Size = new System.Drawing.Size(155, 22);
 			this.exitMainMenuItem.Text = "E&xit";
 			this.exitMainMenuItem.Click += new System.EventHandler(this.exitMainMenuItem_Click);
@@ -633,9 +633,8 @@ namespace ZaldaRo.Apps.ProjectEditor
 			else
 			{
 				this._activeMacroSchemeCombo.Items.Add("< NO SCHEMES >");
-				// Setting the selection here raises _activeMacroScheme_SelectedIndexChanged. When
-				// a project is loaded, that handler writes the selected text into the project and
-				// marks it dirty.
+				// Setting the selection here raises _activeMacroScheme_SelectedIndexChanged, which
+				// leaves the project alone while it has no schemes.
 				this._activeMacroSchemeCombo.SelectedIndex = 0;
 				this._activeMacroSchemeCombo.Enabled = false;
 				this._activeMacroSchemeLabel.Enabled = false;
@@ -644,7 +643,7 @@ namespace ZaldaRo.Apps.ProjectEditor
 
 		private void _activeMacroScheme_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (this._currentProject != null)
+			if (this._currentProject != null && MacroManager.CurrentProjectMacroSchemes.Count > 0)
 			{
 				// The "as" cast yields null when nothing is selected.
 				this._currentProject.MacroSet.ActiveSchemeName = this._activeMacroSchemeCombo.SelectedItem as String;
@@ -1065,6 +1064,8 @@ namespace ZaldaRo.Apps.ProjectEditor
 
 					case DialogResult.No:
 					{
+						// The edits are given up, so a close that follows does not ask again.
+						this._isProjectDirty = false;
 						return true;
 					}
 					// Cancel and any other dialog result keep the project open.
@@ -1089,7 +1090,7 @@ namespace ZaldaRo.Apps.ProjectEditor
 
 		private void OpenProject()
 		{
-			OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
+			using OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
 			this.InitialiseFileDialog(dlg);
 			// Only existing files can be picked, one at a time.
 			dlg.CheckFileExists = true;
@@ -1143,10 +1144,12 @@ namespace ZaldaRo.Apps.ProjectEditor
 		}
 
 		/// <summary>
-		/// Expects _currentProject to be set. A project with no filename goes through Save As.
+		/// Returns false when no project is loaded. A project with no filename goes through Save As.
 		/// </summary>
 		private bool SaveProject()
 		{
+			if (this._currentProject == null) return false;
+
 			// Check whether we already have a filename to save the project to
 			if (String.IsNullOrEmpty(this._currentProject.Filename))
 			{
@@ -1162,7 +1165,7 @@ namespace ZaldaRo.Apps.ProjectEditor
 
 		private bool SaveProjectAs()
 		{
-			SaveFileDialog dlg = new System.Windows.Forms.SaveFileDialog();
+			using SaveFileDialog dlg = new System.Windows.Forms.SaveFileDialog();
 			this.InitialiseFileDialog(dlg);
 			dlg.Title = "Select Save Location";
 			dlg.CreatePrompt = false;
@@ -1554,13 +1557,13 @@ namespace ZaldaRo.Apps.ProjectEditor
 
 		private void ShowAbout()
 		{
-			DlgAbout dlg = new DlgAbout();
+			using DlgAbout dlg = new DlgAbout();
 			dlg.ShowDialog(this);
 		}
 
 		private void preferencesMainMenuItem_Click(object sender, EventArgs e)
 		{
-			DlgPreferences dlg = new DlgPreferences();
+			using DlgPreferences dlg = new DlgPreferences();
 
 			// A confirmed dialog refreshes the file list, because preference changes can alter
 			// which files resolve.
@@ -1572,12 +1575,14 @@ namespace ZaldaRo.Apps.ProjectEditor
 		}
 
 		/// <summary>
-		/// Assumes a project is loaded. The dirty flag is set only when the dialog reports an edit.
+		/// Does nothing when no project is loaded. The dirty flag is set only when the dialog reports an edit.
 		/// </summary>
 		private void propertiesMainMenuItem_Click(object sender, EventArgs e)
 		{
+			if (this._currentProject == null) return;
+
 			ProjectPropertiesEditor propEditor = new ProjectPropertiesEditor();
-			UiMapperForm dlg = new UiMapperForm(propEditor, "Project Properties");
+			using UiMapperForm dlg = new UiMapperForm(propEditor, "Project Properties");
 
 			// Load project properties into form
 			propEditor.LoadObject(this._currentProject.Properties);

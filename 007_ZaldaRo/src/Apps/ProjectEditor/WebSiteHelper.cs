@@ -23,7 +23,7 @@ namespace ZaldaRo.Apps.ProjectEditor
         {
             bool evaluationMode;
             String activationCode = Quamevan.GetActivationCode(out evaluationMode);
-            String version = "2.2";
+            String version = "2.12";
 
             // The version is fixed here rather than read from the assembly.
             String url = String.Format(Domain + "support/main.php?version={0}&code={1}", version, activationCode);
