@@ -155,6 +155,9 @@ namespace ZaldaRo.ManifestBuilder
 
             // Fetch the .manifest files now so we can calculate whether we need to reference assemblies
             List<Manifest> existingManifests = this.LoadManifests(_descriptor.GetManifestFiles());            
+            // The previous application manifest among them is deleted below, so what it lists is
+            // not left out.
+            existingManifests.RemoveAll(m => existingManifest != null && m.SourcePath == existingManifest.SourcePath);
 
             // Process assembly references
             foreach (BuildFileReference assemblyFile in _descriptor.GetAssemblyFiles())
@@ -415,6 +418,8 @@ namespace ZaldaRo.ManifestBuilder
         {
             AssemblyReference assemblyRef = BuildAssemblyReference(fileRef.SourceFile, fileRef.TargetFile, buildErrors);
             assemblyRef.ReferenceType = AssemblyReferenceType.ManagedAssembly;
+            // Known before the lookup in the .manifest files, which matches by identity.
+            assemblyRef.AssemblyIdentity = AssemblyIdentity.FromManagedAssembly(fileRef.SourceFile);
             CopyReferenceInfo(fileRef, assemblyRef);
             return assemblyRef;
         }
@@ -423,6 +428,7 @@ namespace ZaldaRo.ManifestBuilder
         {
             AssemblyReference assemblyRef = BuildAssemblyManifestReference(fileRef.SourceFile, fileRef.TargetFile, buildErrors);
             assemblyRef.ReferenceType = AssemblyReferenceType.NativeAssembly;
+            assemblyRef.AssemblyIdentity = AssemblyIdentity.FromManifest(fileRef.SourceFile);
             CopyReferenceInfo(fileRef, assemblyRef);
             return assemblyRef;
         }

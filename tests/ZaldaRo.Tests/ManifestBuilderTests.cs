@@ -124,6 +124,65 @@ namespace ZaldaRo.Tests
         }
 
         /// <summary>
+        /// A shipped native manifest that lists an included assembly and another shipped native
+        /// manifest as dependencies: the application manifest lists neither a second time.
+        /// </summary>
+        [Fact]
+        public void Build_LeavesOutAssembliesThatAShippedNativeManifestLists()
+        {
+            using var t = new TempProject();
+            string src = Path.Combine(t.Root, "src");
+            string lib = typeof(Project).Assembly.Location;
+            File.Copy(lib, Path.Combine(src, Path.GetFileName(lib)));
+            var id = AssemblyIdentity.FromManagedAssembly(lib);
+            string Native(string name, string dependencies) =>
+                "<assembly xmlns=\"urn:schemas-microsoft-com:asm.v1\" manifestVersion=\"1.0\"><assemblyIdentity name=\"" + name
+                + "\" version=\"1.0.0.0\" type=\"win32\" />" + dependencies + "</assembly>";
+            File.WriteAllText(Path.Combine(src, "Native.B.manifest"), Native("Native.B", ""));
+            File.WriteAllText(Path.Combine(src, "Native.A.manifest"), Native("Native.A",
+                "<dependency><dependentAssembly><assemblyIdentity name=\"Native.B\" version=\"1.0.0.0\" type=\"win32\" /></dependentAssembly></dependency>"
+                + "<dependency><dependentAssembly><assemblyIdentity name=\"" + id.Name + "\" version=\"" + id.Version
+                + "\" publicKeyToken=\"" + id.PublicKeyToken + "\" language=\"" + id.Culture + "\" processorArchitecture=\""
+                + id.ProcessorArchitecture + "\" /></dependentAssembly></dependency>"));
+            t.Project.FileInclusionRuleset.Rules[0].IncludePattern = "*.dat,*.dll,*.manifest";
+            // The library warns of any native assembly in an msil application
+            t.Project.Properties.IgnoreWarnings = true;
+
+            Assert.Empty(t.Build().Errors);
+
+            string manifest = Path.Combine(t.Root, "out", "live", t.ExeName.Version.ToString(), "ZaldaRo.Core.exe.manifest");
+            var names = ManifestReader.ReadManifest(manifest, false).AssemblyReferences.Cast<AssemblyReference>()
+                .Select(a => a.AssemblyIdentity.Name).ToArray();
+            Assert.Contains("Native.A", names);
+            Assert.DoesNotContain("Native.B", names);
+            Assert.DoesNotContain(id.Name, names);
+        }
+
+        /// <summary>
+        /// A rebuild that keeps reg-free COM data from the previous application manifest, shipped
+        /// among the files as the build expects, still lists every assembly and file.
+        /// </summary>
+        [Fact]
+        public void Rebuild_RetainingRegFreeComInfo_ListsWhatThePreviousManifestListed()
+        {
+            using var t = new TempProject();
+            string src = Path.Combine(t.Root, "src");
+            string lib = typeof(Project).Assembly.Location;
+            File.Copy(lib, Path.Combine(src, Path.GetFileName(lib)));
+            t.Project.FileInclusionRuleset.Rules[0].IncludePattern = "*.dat,*.dll,*.manifest";
+            string manifest = Path.Combine(t.Root, "out", "live", t.ExeName.Version.ToString(), "ZaldaRo.Core.exe.manifest");
+            Assert.Empty(t.Build().Errors);
+            File.Copy(manifest, Path.Combine(src, "ZaldaRo.Core.exe.manifest"));
+            t.Project.InstallationSettings.RetainRegFreeComInfo = true;
+
+            Assert.Empty(t.Build().Errors);
+
+            var app = ManifestReader.ReadManifest(manifest, false);
+            Assert.NotNull(app.FileReferences.FindTargetPath("data.dat"));
+            Assert.NotNull(app.AssemblyReferences.FindTargetPath(Path.GetFileName(lib)));
+        }
+
+        /// <summary>
         /// A project saved through a file name relative to the current folder, as the command-line
         /// builder's UpdateProject and the editor do when given one, keeps its paths relative.
         /// </summary>
