@@ -151,6 +151,9 @@ namespace ZaldaRo.ManifestBuilder
 
                 //load all .manifest of depencies that are an embedded manifest
                 var embeddedManifests = LoadManifests(_descriptor.GetManifestFiles());
+                // The previous application manifest among them is deleted below, so what it lists
+                // is not left out.
+                embeddedManifests.RemoveAll(m => existingManifest != null && m.SourcePath == existingManifest.SourcePath);
 
                 //file assemblies
                 foreach (BuildFileReference fileReference in _descriptor.GetAssemblyFiles())
@@ -303,8 +306,8 @@ namespace ZaldaRo.ManifestBuilder
             List<Manifest> manifests = new List<Manifest>();
             foreach (BuildFileReference fileRef  in fileRefs)
             {
-                // Reading the manifest files here, before the loop below may delete the old one,
-                // keeps their references available for the duplicate checks.
+                // Read before Build's loop may delete the old application manifest; Build leaves
+                // that one out of the duplicate checks.
                 manifests.Add(ManifestReader.ReadManifest(fileRef.SourceFile, false));
             }
             return manifests;
@@ -401,6 +404,8 @@ namespace ZaldaRo.ManifestBuilder
         {
             AssemblyReference manifestRef = BuildAssemblyReference(fileRef.SourceFile, fileRef.TargetFile, buildErrors);
             manifestRef.ReferenceType = AssemblyReferenceType.ManagedAssembly;
+            // Known before the lookup in the .manifest files, which matches by identity.
+            manifestRef.AssemblyIdentity = AssemblyIdentity.FromManagedAssembly(fileRef.SourceFile);
             CopyReferenceInfo(fileRef, manifestRef);
             return manifestRef;
         }
@@ -409,6 +414,7 @@ namespace ZaldaRo.ManifestBuilder
         {
             AssemblyReference manifestRef = BuildAssemblyManifestReference(fileRef.SourceFile, fileRef.TargetFile, buildErrors);
             manifestRef.ReferenceType = AssemblyReferenceType.NativeAssembly;
+            manifestRef.AssemblyIdentity = AssemblyIdentity.FromManifest(fileRef.SourceFile);
             CopyReferenceInfo(fileRef, manifestRef);
             return manifestRef;
         }

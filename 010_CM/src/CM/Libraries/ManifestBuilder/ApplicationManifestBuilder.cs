@@ -167,6 +167,9 @@ namespace CM.Libraries.ManifestBuilder
             // Dependencies already listed in a native manifest that is shipped are left out here,
             // so nothing is listed twice.
             List<Manifest> manifests = LoadManifests(_descriptor.GetManifestFiles());
+            // The previous application manifest among them is deleted below, so what it lists is
+            // not left out.
+            manifests.RemoveAll(m => existingManifest != null && m.SourcePath == existingManifest.SourcePath);
 
             foreach (BuildFileReference assRef in _descriptor.GetAssemblyFiles())
             {
@@ -433,6 +436,8 @@ namespace CM.Libraries.ManifestBuilder
         {
             AssemblyReference myassRef = BuildAssemblyReference(fileRef.SourceFile, fileRef.TargetFile, buildErrors);
             myassRef.ReferenceType = AssemblyReferenceType.ManagedAssembly;
+            // Known before the lookup in the .manifest files, which matches by identity.
+            myassRef.AssemblyIdentity = AssemblyIdentity.FromManagedAssembly(fileRef.SourceFile);
             CopyReferenceInfo(fileRef, myassRef);
             return myassRef;
         }
@@ -441,6 +446,7 @@ namespace CM.Libraries.ManifestBuilder
         {
             AssemblyReference myassRef = BuildAssemblyManifestReference(fileRef.SourceFile, fileRef.TargetFile, buildErrors);
             myassRef.ReferenceType = AssemblyReferenceType.NativeAssembly;
+            myassRef.AssemblyIdentity = AssemblyIdentity.FromManifest(fileRef.SourceFile);
             CopyReferenceInfo(fileRef, myassRef);
             return myassRef;
         }
