@@ -150,6 +150,7 @@ namespace ZaldaRo.ManifestBuilder
 
         private void ResolveGeneralInfo(ApplicationManifestDescriptor descriptor, ValidationErrorCollection resolveErrors)
         {
+            descriptor.BuildDirectory = CreateTempBuildDir("CmDepBuildDir");
             if (_generalInformation.GenerateManifestNames)
             {
                 string manifestOutputDirectory = MacroManager.ReplaceAllMacros(_generalInformation.ManifestOutputDirectory, _project, ProjectData);
@@ -158,8 +159,7 @@ namespace ZaldaRo.ManifestBuilder
             }
             else
             {
-                // When the path is invalid, the method stops before the build directory and the
-                // other fields are set.
+                // When the path is invalid, the method stops before the other fields are set.
                 if (!CheckPath(_generalInformation.ApplicationManifestFile, "Application Manifest File", resolveErrors))
                 {
                     return;
@@ -167,8 +167,6 @@ namespace ZaldaRo.ManifestBuilder
                 descriptor.PublishDirectory = MacroManager.ReplaceAllMacros(Path.GetDirectoryName(_generalInformation.ApplicationManifestFile), _project, ProjectData);
                 descriptor.ManifestFilename = MacroManager.ReplaceAllMacros(Path.GetFileName(_generalInformation.ApplicationManifestFile), _project, ProjectData);
             }
-
-            descriptor.BuildDirectory = CreateTempBuildDir("CmDepBuildDir");
 
             descriptor.Description = string.Format("{0} {1} Application Manifest", MacroManager.ReplaceAllMacros(_generalInformation.ApplicationName, _project, ProjectData), ProjectData.ApplicationVersion);
 
@@ -469,7 +467,7 @@ namespace ZaldaRo.ManifestBuilder
 
 
             // The stored trust fragment is wrapped in a trustInfo root with the asm.v2 namespace
-            // so TrustInfo.Read can parse it from a file. The temp file is never deleted here.
+            // so TrustInfo.Read can parse it from a file.
             string xmlFile = Path.GetTempFileName();
             using (StreamWriter sw = new StreamWriter(xmlFile))
             {
@@ -489,6 +487,7 @@ namespace ZaldaRo.ManifestBuilder
                 // Malformed XML or invalid permissions are reported instead of being thrown.
                 resolveErrors.Add(new ValidationError("Invalid Trust Definition XML. Please check you have entered valid XML and that it specifies a valid set of permissions. The reported error was:\n\t" + ex.Message));
             }
+            File.Delete(xmlFile);
         }
 
         private void ResolveInstallationSettings(DeploymentManifestDescriptor descriptor, ValidationErrorCollection resolveErrors)
@@ -685,15 +684,16 @@ namespace ZaldaRo.ManifestBuilder
             // a subdirectory.
             string filename = Path.GetFileName(file);
             // These regex metacharacters are escaped so the pattern matches them literally. The
-            // asterisk is left out because it becomes ".*" below, so "*.pdb" turns into
-            // "^.*\.pdb$".
-            string specialRegxChars = "\\[^$.|?+()";
+            // wildcards are left out because "*" becomes ".*" and "?" becomes "." below, so
+            // "*.pdb" turns into "^.*\.pdb$".
+            string specialRegxChars = "\\[^$.|+()";
             for (int i = 0; i < specialRegxChars.Length; ++i)
             {
                 char specialChar = specialRegxChars[i];
                 excludePattern = excludePattern.Replace(specialChar.ToString(), @"\" + specialChar.ToString());
             }
             excludePattern = excludePattern.Replace("*", ".*");
+            excludePattern = excludePattern.Replace("?", ".");
             excludePattern = "^" + excludePattern + "$";
             // Matching ignores case, so "*.PDB" also excludes "x.pdb".
             Regex re = new Regex(excludePattern, RegexOptions.IgnoreCase);

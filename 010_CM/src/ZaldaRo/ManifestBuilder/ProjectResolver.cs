@@ -133,6 +133,7 @@ namespace ZaldaRo.ManifestBuilder
         {
             #region "Manifest File And Output Directory"
 
+            descriptor.BuildDirectory = CreateTempBuildDir("CmDepBuildDir");
             if (_generalInformation.GenerateManifestNames)
             {
                 // if we're generating file names then Root the manifest to (publish folder)
@@ -155,7 +156,6 @@ namespace ZaldaRo.ManifestBuilder
 
             #endregion General
 
-            descriptor.BuildDirectory = CreateTempBuildDir("CmDepBuildDir");
             descriptor.Description = string.Format("{0} {1} Application Manifest", MacroManager.ReplaceAllMacros(_generalInformation.ApplicationName, _project), _generalInformation.ApplicationVersion.ToString());
             // Only the major number must be at least 1, so a version like 0.x.y is rejected. The
             // error is recorded, but the descriptor is still filled in.
@@ -509,6 +509,7 @@ namespace ZaldaRo.ManifestBuilder
             {
                 resolveErrors.Add(new ValidationError("Invalid Trust Definition XML. Please check you have entered valid XML and that it specifies a valid set of permissions. The reported error was:\n\t" + ex.Message));
             }
+            File.Delete(tempFileName);
         }
 
         /// <summary>
@@ -753,16 +754,16 @@ namespace ZaldaRo.ManifestBuilder
             }
             string fileName = Path.GetFileName(file);
             // Escapes the regex metacharacters so an exclude pattern is read as a literal file
-            // name, apart from '*'. The backslash must come first in this list, or the backslashes
-            // added for the other characters would be escaped again.
-            foreach (char c in "\\[^$.|?+()")
+            // name, apart from '*' and '?'. The backslash must come first in this list, or the
+            // backslashes added for the other characters would be escaped again.
+            foreach (char c in "\\[^$.|+()")
             {
                 excludePattern = excludePattern.Replace(c.ToString(), "\\" + c.ToString());
             }
-            // Only '*' is a wildcard here, and it matches any run of characters. '?' was escaped
-            // above, so it matches only a literal question mark. The anchors make the whole file
-            // name match, so "*.pdb" excludes "a.pdb" but not "a.pdb.bak".
+            // '*' matches any run of characters and '?' any one character. The anchors make the
+            // whole file name match, so "*.pdb" excludes "a.pdb" but not "a.pdb.bak".
             excludePattern = excludePattern.Replace("*", ".*");
+            excludePattern = excludePattern.Replace("?", ".");
             excludePattern = "^" + excludePattern + "$";
             System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(excludePattern);
             // Only the file name is tested, not the folder, so an exclude pattern cannot pick out

@@ -141,6 +141,9 @@ namespace CM.Libraries.ManifestBuilder {
 		/// </summary>
 		/// <param name="descriptor"></param>
 		void ResolveGeneralInfo(ApplicationManifestDescriptor descriptor, ValidationErrorCollection resolveErrors) {
+			// The build folder is created first, so the later DeployFile calls have it even when
+			// the path check below fails and the method returns early.
+			descriptor.BuildDirectory = CreateTempBuildDir("CmDepBuildDir");
 			if (_generalInformation.GenerateManifestNames) {
 				string relativePathFromOutputDir = MacroManager.ReplaceAllMacros(_generalInformation.ManifestOutputDirectory, _project, ProjectData);
 				descriptor.PublishDirectory = Path.Combine(relativePathFromOutputDir, ProjectData.ApplicationVersion);
@@ -151,10 +154,6 @@ namespace CM.Libraries.ManifestBuilder {
 				descriptor.PublishDirectory = MacroManager.ReplaceAllMacros(Path.GetDirectoryName(_generalInformation.ApplicationManifestFile), _project, ProjectData);
 				descriptor.ManifestFilename = MacroManager.ReplaceAllMacros(Path.GetFileName(_generalInformation.ApplicationManifestFile), _project, ProjectData);
 			}
-			// The build folder is created only after the publish paths are resolved. If the path
-			// check above fails, the method returns early and BuildDirectory stays unset, so the
-			// later DeployFile calls combine against it.
-			descriptor.BuildDirectory = CreateTempBuildDir("CmDepBuildDir");
 			// manifest properties
 			descriptor.Description = String.Format("{0} {1} Application Manifest", MacroManager.ReplaceAllMacros(_generalInformation.ApplicationName, _project, ProjectData), ProjectData.ApplicationVersion);
 			if (!_generalInformation.AutoDetectMainExeVersion) {
@@ -392,6 +391,7 @@ namespace CM.Libraries.ManifestBuilder {
 			} catch (Exception ex) {
 				resolveErrors.Add(new ValidationError("Invalid Trust Definition XML. Please check you have entered valid XML and that it specifies a valid set of permissions. The reported error was:\n\t" + ex.Message));
 			}
+			File.Delete(path);
 		}
 
 		void ResolveInstallationSettings(DeploymentManifestDescriptor descriptor, ValidationErrorCollection resolveErrors) {
@@ -555,10 +555,11 @@ namespace CM.Libraries.ManifestBuilder {
 			}
 			string filename = Path.GetFileName(file);
 			// add regular expression escape chars
-			foreach (char c in "\\[^$.|?+()") {
+			foreach (char c in "\\[^$.|+()") {
 				excludePattern = excludePattern.Replace(c.ToString(), @"\" + c.ToString());
 			}
 			excludePattern = excludePattern.Replace("*", ".*");
+			excludePattern = excludePattern.Replace("?", ".");
 			// start and end must match
 			excludePattern = "^" + excludePattern + "$";
 
