@@ -148,7 +148,7 @@ public static class MacroManager
 
         if (macrosToInsert.Contains(MACRO_APP_NAME))
         {
-            input = InsertMacro(input, MACRO_APP_NAME, project.GeneralInformation.ApplicationName);
+            input = InsertMacro(input, MACRO_APP_NAME, ReplaceUserDefinedMacros(project.GeneralInformation.ApplicationName, project));
         }
         if (macrosToInsert.Contains(MACRO_APP_VERSION))
         {
@@ -156,7 +156,7 @@ public static class MacroManager
         }
         if (macrosToInsert.Contains(MACRO_COMPANY_NAME))
         {
-            input = InsertMacro(input, MACRO_COMPANY_NAME, project.GeneralInformation.CompanyName);
+            input = InsertMacro(input, MACRO_COMPANY_NAME, ReplaceUserDefinedMacros(project.GeneralInformation.CompanyName, project));
         }
         if (macrosToInsert.Contains(MACRO_DEBUG_OR_RELEASE))
         {

@@ -158,7 +158,7 @@ namespace ZaldaRo.Configuration
 
             if (macrosToInsert.Contains(MacroManager.MACRO_APP_NAME))
             {
-                input = InsertMacro(input, MacroManager.MACRO_APP_NAME, project.GeneralInformation.ApplicationName);
+                input = InsertMacro(input, MacroManager.MACRO_APP_NAME, ReplaceUserDefinedMacros(project.GeneralInformation.ApplicationName, project));
             }
 
             if (macrosToInsert.Contains(MacroManager.MACRO_APP_VERSION))
@@ -168,7 +168,7 @@ namespace ZaldaRo.Configuration
 
             if (macrosToInsert.Contains(MacroManager.MACRO_COMPANY_NAME))
             {
-                input = InsertMacro(input, MacroManager.MACRO_COMPANY_NAME, project.GeneralInformation.CompanyName);
+                input = InsertMacro(input, MacroManager.MACRO_COMPANY_NAME, ReplaceUserDefinedMacros(project.GeneralInformation.CompanyName, project));
             }
 
             if (macrosToInsert.Contains(MacroManager.MACRO_DEBUG_OR_RELEASE))

@@ -146,13 +146,13 @@ namespace CM.Libraries.ManifestBuilder
                 return input;
 
             if (macrosToInsert.Contains(MACRO_APP_NAME))
-                input = InsertMacro(input, MACRO_APP_NAME, project.GeneralInformation.ApplicationName);
+                input = InsertMacro(input, MACRO_APP_NAME, ReplaceUserDefinedMacros(project.GeneralInformation.ApplicationName, project));
 
             if (macrosToInsert.Contains(MACRO_APP_VERSION))
                 input = InsertMacro(input, MACRO_APP_VERSION, projectData.ApplicationVersion);
 
             if (macrosToInsert.Contains(MACRO_COMPANY_NAME))
-                input = InsertMacro(input, MACRO_COMPANY_NAME, project.GeneralInformation.CompanyName);
+                input = InsertMacro(input, MACRO_COMPANY_NAME, ReplaceUserDefinedMacros(project.GeneralInformation.CompanyName, project));
 
             if (macrosToInsert.Contains(MACRO_DEBUG_OR_RELEASE))
                 input = InsertMacro(input, MACRO_DEBUG_OR_RELEASE, project.Properties.DebugOrRelease.ToString());
