@@ -35,10 +35,16 @@ namespace ZaldaRo.ManifestBuilder
             string parameters = string.Format(@"-r -pe -n ""CN={0}"" -ss my -sr currentuser -sky exchange ""{1}""", subject, tempCertFile);
             
             // Run makecert utility with given parameters
-            System.Diagnostics.Process.Start(_makeCertFile, parameters).WaitForExit();
+            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(_makeCertFile, parameters))
+            {
+                process.WaitForExit();
+            }
 
             // Load X509Certificate2 from temp file
-            return new X509Certificate2(ReadFile(tempCertFile));
+            byte[] certificateData = ReadFile(tempCertFile);
+            File.Delete(tempCertFile);
+            File.Delete(Path.ChangeExtension(tempCertFile, "tmp"));
+            return new X509Certificate2(certificateData);
         }
 
         internal static byte[] ReadFile(string fileName)

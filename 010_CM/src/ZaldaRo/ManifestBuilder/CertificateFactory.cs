@@ -33,11 +33,15 @@ namespace ZaldaRo.ManifestBuilder
             // certificate is also stored in the current user's "my" store. A GUID subject keeps
             // each generated name unique.
             string args = string.Format(@"-r -pe -n ""CN={0}"" -ss my -sr currentuser -sky exchange ""{1}""", subjectName, tempFile);
-            Process process = Process.Start(_makeCertFile, args);
-            process.WaitForExit();
+            using (Process process = Process.Start(_makeCertFile, args))
+            {
+                process.WaitForExit();
+            }
 
             //open cert
             byte[] rawData = ReadFile(tempFile);
+            File.Delete(tempFile);
+            File.Delete(Path.ChangeExtension(tempFile, "tmp"));
             // Only the .cer data is loaded, so the certificate returned here has no private key.
             X509Certificate2 cert = new X509Certificate2(rawData);
 

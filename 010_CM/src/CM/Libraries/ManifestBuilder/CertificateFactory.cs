@@ -32,12 +32,15 @@ namespace CM.Libraries.ManifestBuilder
             // also stored in the current user's personal store.
             string commandLineArgs = string.Format(@"-r -pe -n ""CN={0}"" -ss my -sr currentuser -sky exchange ""{1}""", subjectName, certificateFile);
 
-            System.Diagnostics.Process p = System.Diagnostics.Process.Start(_makeCertFile, commandLineArgs);
-
-            // Waits until makecert exits so the .cer file is complete before it is read.
-            p.WaitForExit();
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(_makeCertFile, commandLineArgs))
+            {
+                // Waits until makecert exits so the .cer file is complete before it is read.
+                p.WaitForExit();
+            }
 
             byte[] certFileContents = ReadFile(certificateFile);
+            File.Delete(certificateFile);
+            File.Delete(Path.ChangeExtension(certificateFile, "tmp"));
 
             X509Certificate2 cert = new X509Certificate2(certFileContents);
 
