@@ -249,6 +249,57 @@ namespace ZaldaRo.Presentation.Tests
             Assert.Equal(readBack, editor.Version.ToString());
         }
 
+        private class KeyBox : VersionNoTextBox
+        {
+            public bool Suppressed(Keys keys)
+            {
+                KeyEventArgs e = new KeyEventArgs(keys);
+                OnKeyDown(e);
+                return e.SuppressKeyPress;
+            }
+        }
+
+        [Fact]
+        public void VersionBoxTakesWildcardFromKeypadAndShiftedEight()
+        {
+            KeyBox box = new KeyBox();
+            box.AllowWildChars = true;
+            Assert.False(box.Suppressed(Keys.Multiply));
+            Assert.False(box.Suppressed(Keys.D8 | Keys.Shift));
+        }
+
+        private class WordList : ListViewBase
+        {
+            protected override System.Collections.IList GetItems()
+            {
+                return new[] { "cc", "aaa", "b" };
+            }
+        }
+
+        [Fact]
+        public void ListViewSortsByColumnAfterCustomSorterCleared()
+        {
+            WordList list = new WordList();
+            _host.Controls.Add(list);
+            list.AddColumn("Length", "Length", 50);
+            list.ListSorter = System.Collections.Comparer.Default;
+            _host.Show();
+            list.RefreshData();
+            Assert.Equal("aaa", list.TheList.Items[0].Tag);
+            list.ListSorter = null;
+            typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(list.TheList, new object[] { new ColumnClickEventArgs(0) });
+            Assert.Equal("b", list.TheList.Items[0].Tag);
+        }
+
+        [Fact]
+        public void RadioButtonWithNullValueCheckedForNullProperty()
+        {
+            RadioButton button = new RadioButton();
+            new ObjectUiRadioButtonMap("Tag", button, null).Load(new ListViewItem());
+            Assert.True(button.Checked);
+        }
+
         [Fact]
         public void PreferencesSurviveSaveAndNewLoad()
         {

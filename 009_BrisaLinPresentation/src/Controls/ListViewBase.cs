@@ -174,6 +174,7 @@ namespace ZaldaRo.Presentation.Controls
                 }
                 else
                 {
+                    lvData.ListViewItemSorter = null;
                     lvData.HeaderStyle = ColumnHeaderStyle.Clickable;
                 }
             }

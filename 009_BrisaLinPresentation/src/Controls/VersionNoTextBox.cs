@@ -82,8 +82,9 @@ namespace ZaldaRo.Presentation.Controls
 			this.validChars.Add(Convert.ToInt32('9'));
 			this.validChars.Add(Convert.ToInt32('0'));
 
+			// '*' is let through by its keys: the keypad multiply key, or the 8 on the digit row with Shift.
 			if (_allowWildChars)
-				this.validChars.Add(Convert.ToInt32('*'));
+				validKeys.AddRange(new Keys[] { Keys.Multiply, Keys.D8 });
 		}
 
 
@@ -94,7 +95,7 @@ namespace ZaldaRo.Presentation.Controls
 
 			// A key press is dropped when it is not an allowed character, or Shift is held, and it
 			// is not one of the editing keys. Holding Shift therefore blocks the shifted symbols
-			// on the digit row.
+			// on the digit row, all but the '*' on the 8 when AllowWildChars is set.
 			if (!this.validChars.Contains(e.KeyValue) || e.Shift)
 				if (!this.validKeys.Contains(e.KeyCode))
 					e.SuppressKeyPress = true;

@@ -68,7 +68,7 @@ namespace ZaldaRo.Presentation.Forms
 
             if (value == null)
             {
-                Control.Checked = (source == null);
+                Control.Checked = (_checkedValue == null);
                 return;
             }
             else if (source == null)
