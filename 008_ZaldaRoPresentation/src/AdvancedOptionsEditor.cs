@@ -143,6 +143,7 @@ namespace ZaldaRo.Presentation {
                 ObjectEdited();
                 RefreshFileAssociations(newFileAssoc);
             }
+            f.Dispose();
         }
 
         private void EditFileAssociation() {
@@ -157,6 +158,7 @@ namespace ZaldaRo.Presentation {
                         ObjectEdited();
                         RefreshFileAssociations(toEdit);
                     }
+                    f.Dispose();
                 }
         }
 

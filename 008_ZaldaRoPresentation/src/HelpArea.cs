@@ -32,6 +32,11 @@ namespace ZaldaRo.Presentation
                     lines = GetLines(_activeHelpControl.Summary);
                 }
 
+                foreach (Control label in new System.Collections.ArrayList(_helpTextFlowPanel.Controls))
+                {
+                    label.Dispose();
+                    label.Font.Dispose();
+                }
                 _helpTextFlowPanel.Controls.Clear();
                 _helpTextFlowPanel.Controls.Add(GetLabel(title, true));
                 foreach (string line in lines)

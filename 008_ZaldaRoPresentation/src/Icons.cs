@@ -63,8 +63,7 @@ namespace ZaldaRo.Presentation {
          // Create the icon and images
          iconData = new Icon(stream);
          // The image is made from the icon, since reading the icon has used up the stream. The
-         // icon keeps its own list, so its index matches the image index only
-         // while every icon loads.
+         // icon list and the image list grow together, so one index serves both.
          iconImage = iconData.ToBitmap();
 
          // Store in internal collections

@@ -63,8 +63,9 @@ namespace ZaldaRo.Presentation
 			dirDialog.SelectedPath = PrepareForBrowse(txtDir.Text, project, macrosReplaced);
 
 			// Set the dir, if the OK button is hit
-			if (dirDialog.ShowDialog(owner) == DialogResult.OK)
-				txtDir.Text = PrepareForControl(dirDialog.SelectedPath, project, macrosReplaced);
+			using (dirDialog)
+				if (dirDialog.ShowDialog(owner) == DialogResult.OK)
+					txtDir.Text = PrepareForControl(dirDialog.SelectedPath, project, macrosReplaced);
 		} //BrowseForDirectory
 
 		/// <summary>
@@ -137,8 +138,9 @@ namespace ZaldaRo.Presentation
 			{ }
 
 			// If the OK button is hit, return the chosen file
-			if (ofd.ShowDialog(owner) == DialogResult.OK)
-				return PrepareForControl(ofd.FileName, project, macrosReplaced);
+			using (ofd)
+				if (ofd.ShowDialog(owner) == DialogResult.OK)
+					return PrepareForControl(ofd.FileName, project, macrosReplaced);
 
 			// Null on cancel, so the TextBox overload leaves the text unchanged and the macro form
 			// in it is kept.
@@ -197,8 +199,9 @@ namespace ZaldaRo.Presentation
 			
 
 			// Set the text, if the OK button is hit
-			if (sfd.ShowDialog(owner) == DialogResult.OK)
-				txtFile.Text = PrepareForControl(sfd.FileName, project, macrosReplaced);
+			using (sfd)
+				if (sfd.ShowDialog(owner) == DialogResult.OK)
+					txtFile.Text = PrepareForControl(sfd.FileName, project, macrosReplaced);
 		} //BrowseForOutputFile
 	} //MacroBrowseButtonHelper
 }
