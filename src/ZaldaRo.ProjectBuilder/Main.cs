@@ -87,9 +87,9 @@ namespace ZaldaRo.ProjectBuilder
 				launchOutputDirectory: false);
 			ValidationErrorCollection errors = new ValidationErrorCollection();
 			Console.WriteLine("Build started");
-			bool runBuildWarningDelaySimulation;
+			bool projectEdited;
 			// The out flag is needed only to satisfy the signature and is never read here.
-			builder.Build(errors, out runBuildWarningDelaySimulation);
+			builder.Build(errors, out projectEdited);
 			if (errors.Warnings.Count > 0)
 			{
 				Console.WriteLine("Build warnings:");
