@@ -363,12 +363,11 @@ namespace ZaldaRo.ProjectBuilder
 						{
 							ArgsError("Version parameter missing");
 						}
-						String version = args[i];
 						try
 						{
 							// System.Version needs two to four numeric parts. "1.2" is accepted,
 							// while "1.x" throws and is reported as invalid arguments.
-							_versionOverride = new Version(version);
+							_versionOverride = new Version(args[i]);
 						}
 						catch (Exception ex)
 						{
@@ -513,8 +512,7 @@ namespace ZaldaRo.ProjectBuilder
 		/// </summary>
 		static bool ParseBoolArg(String arg, String paramName)
 		{
-			var result = Boolean.TryParse(arg, out var value);
-			if (!result)
+			if (!Boolean.TryParse(arg, out var value))
 			{
 				ArgsError(String.Format("{0} must be followed by true or false", paramName));
 			}
