@@ -84,11 +84,11 @@ namespace CM.Libraries.ManifestBuilder
 
             // The identity name is either the application name plus ".exe" or the target file name
             // of the entry point, for example "MyApp.exe".
-            string applicationAssemblyLicense = _descriptor.UseAppNameAsManifestId ? _descriptor.ApplicationName + ".exe" : Path.GetFileName(_descriptor.ExeFileTarget);
+            string manifestId = _descriptor.UseAppNameAsManifestId ? _descriptor.ApplicationName + ".exe" : Path.GetFileName(_descriptor.ExeFileTarget);
 
 
             manifest.AssemblyIdentity = new AssemblyIdentity(
-                applicationAssemblyLicense,
+                manifestId,
                 _descriptor.ProductVersion,
                 "",
                 _descriptor.Culture,
