@@ -113,10 +113,10 @@ namespace CM.Libraries.ManifestBuilder
 
             // For example, "MyApp.application" becomes the identity name "MyApp" when
             // RemoveDotAppFromIdentity is set. Other names are kept as they are.
-            string optionalManifestFilename = this._descriptor.ManifestFilename;
-            if (this._descriptor.RemoveDotAppFromIdentity && optionalManifestFilename.EndsWith(".application"))
-                optionalManifestFilename = optionalManifestFilename.Substring(0, optionalManifestFilename.Length - ".application".Length);
-            manifest.AssemblyIdentity = new AssemblyIdentity(optionalManifestFilename, this._descriptor.ProductVersion
+            string identityName = this._descriptor.ManifestFilename;
+            if (this._descriptor.RemoveDotAppFromIdentity && identityName.EndsWith(".application"))
+                identityName = identityName.Substring(0, identityName.Length - ".application".Length);
+            manifest.AssemblyIdentity = new AssemblyIdentity(identityName, this._descriptor.ProductVersion
                                                         , "", this._descriptor.Culture
                                                         , this._descriptor.ProcessorArchitecture);
 
