@@ -318,14 +318,14 @@ namespace CM.Libraries.ManifestBuilder {
 			string buildSource, buildTarget;
 			IList<ResolvedFileReference> files = ResolveRules(_fileInclusionRuleset.Rules, _fileInclusionRuleset.RemoveDuplicates, resolveErrors, _project);
 			foreach (ResolvedFileReference file in files) {
-				BuildFileReference refer = new BuildFileReference();
-				refer.DownloadGroup = file.DownloadGroup;
-				refer.FileType = file.FileType;
+				BuildFileReference buildReference = new BuildFileReference();
+				buildReference.DownloadGroup = file.DownloadGroup;
+				buildReference.FileType = file.FileType;
 				DeployFile(descriptor, file.File, file.InstallDirectory, false, resolveErrors, out buildSource, out buildTarget);
-				refer.SourceFile = buildSource;
-				refer.TargetFile = buildTarget;
-				refer.NotAssembly = file.NotAssembly;
-				descriptor.AddBuildFileReference(refer);
+				buildReference.SourceFile = buildSource;
+				buildReference.TargetFile = buildTarget;
+				buildReference.NotAssembly = file.NotAssembly;
+				descriptor.AddBuildFileReference(buildReference);
 			}
 			// set the exe file target
 			if (_fileInclusionRuleset.ExeFilename.Trim().Length > 0) {
@@ -534,12 +534,12 @@ namespace CM.Libraries.ManifestBuilder {
 					if (rule.MaintainFolders) {
 						// augment the rule install location with
 						// any subfolders of the base directory
-						string file2 = file.Substring(resolvedDirectory.TrimEnd(new char[] { '\\' }).Length + 1);
+						string relativeDir = file.Substring(resolvedDirectory.TrimEnd(new char[] { '\\' }).Length + 1);
 						string filename = Path.GetFileName(file);
-						file2 = file2.Substring(0, file2.Length - (filename.Length));
-						file2 = file2.TrimEnd(new char[] { '\\' });
-						if (file2.Length > 0) {
-							newFileRef.InstallDirectory = Path.Combine(newFileRef.InstallDirectory.TrimEnd(new char[] { '\\' }), file2);
+						relativeDir = relativeDir.Substring(0, relativeDir.Length - (filename.Length));
+						relativeDir = relativeDir.TrimEnd(new char[] { '\\' });
+						if (relativeDir.Length > 0) {
+							newFileRef.InstallDirectory = Path.Combine(newFileRef.InstallDirectory.TrimEnd(new char[] { '\\' }), relativeDir);
 						}
 					}
 				}
