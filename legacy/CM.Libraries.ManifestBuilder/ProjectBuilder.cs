@@ -296,9 +296,9 @@ namespace CM.Libraries.ManifestBuilder
             {
                 // Cleanup is best effort. An error on one directory skips the rest, but the list
                 // is still cleared.
-                foreach(var enumDir in _buildDirs)
-                    if (System.IO.Directory.Exists(enumDir))
-                        FileUtils.DeleteDirectoryAndContents(enumDir);
+                foreach(var buildDir in _buildDirs)
+                    if (System.IO.Directory.Exists(buildDir))
+                        FileUtils.DeleteDirectoryAndContents(buildDir);
             }
             catch { }
 
