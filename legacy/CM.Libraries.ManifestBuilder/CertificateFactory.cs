@@ -11,7 +11,7 @@ namespace CM.Libraries.ManifestBuilder
     public class CertificateFactory
     {
         private const string DEFAULT_MAKE_CERT = @"C:\Program Files\Microsoft Visual Studio 8\Common7\Tools\Bin\makecert.exe";
-        private static string _makeCertFile = @"C:\Program Files\Microsoft Visual Studio 8\Common7\Tools\Bin\makecert.exe";
+        private static string _makeCertFile = DEFAULT_MAKE_CERT;
 
         /// <summary>
         /// Set this before CreateCertificate when makecert is installed elsewhere.
