@@ -53,7 +53,7 @@ namespace ZaldaRo.ManifestBuilder
                 return;
 
             //path of the application manifest file
-            string assemblyPath = Path.Combine(_descriptor.BuildDirectory, _descriptor.ManifestFilename);
+            string manifestPath = Path.Combine(_descriptor.BuildDirectory, _descriptor.ManifestFilename);
 
             //Create the application manifest object
             ApplicationManifest manifest =  new ApplicationManifest();
@@ -63,7 +63,7 @@ namespace ZaldaRo.ManifestBuilder
 
             // Must be writable so the reference lists below can be filled.
             manifest.ReadOnly = false;
-            manifest.SourcePath = assemblyPath;
+            manifest.SourcePath = manifestPath;
             manifest.Description = _descriptor.Description;
             manifest.TrustInfo = _descriptor.TrustInfo;
             manifest.SuiteName = _descriptor.SuiteName;
@@ -146,7 +146,7 @@ namespace ZaldaRo.ManifestBuilder
                 // otherwise existingManifest stays null and GetExistingFileRef returns null.
                 if (_descriptor.RetainRegFreeComInfo)
                 {
-                    existingManifest = LoadExistingManifestFile(assemblyPath);
+                    existingManifest = LoadExistingManifestFile(manifestPath);
                 }
 
                 //load all .manifest of depencies that are an embedded manifest
@@ -292,12 +292,12 @@ namespace ZaldaRo.ManifestBuilder
                     return;
 
                 //Write out the file
-                ManifestWriter.WriteManifest(manifest, assemblyPath);
+                ManifestWriter.WriteManifest(manifest, manifestPath);
                 if(ContainsErrors(manifest, buildErrors))
                     return;
 
                 //sign the manifest
-                SignManifest(assemblyPath, buildErrors);
+                SignManifest(manifestPath, buildErrors);
             }
         }
 
