@@ -93,16 +93,16 @@ namespace ZaldaRo.ManifestBuilder
       if (_descriptor.MinimumDotNetFramework == "4.0")
       {
         // Add these compatible frameworks to the manifest when it targets .NET 4.0
-        CompatibleFramework framework1 = new CompatibleFramework();
-        framework1.Profile = "Client";
-        framework1.Version = "4.0";
-        framework1.SupportedRuntime = "4.0.30319";
-        manifest.CompatibleFrameworks.Add(framework1);
-        CompatibleFramework framework2 = new CompatibleFramework();
-        framework2.Profile = "Full";
-        framework2.Version = "4.0";
-        framework2.SupportedRuntime = "4.0.30319";
-        manifest.CompatibleFrameworks.Add(framework2);
+        CompatibleFramework clientFramework = new CompatibleFramework();
+        clientFramework.Profile = "Client";
+        clientFramework.Version = "4.0";
+        clientFramework.SupportedRuntime = "4.0.30319";
+        manifest.CompatibleFrameworks.Add(clientFramework);
+        CompatibleFramework fullFramework = new CompatibleFramework();
+        fullFramework.Profile = "Full";
+        fullFramework.Version = "4.0";
+        fullFramework.SupportedRuntime = "4.0.30319";
+        manifest.CompatibleFrameworks.Add(fullFramework);
 
         manifest.TargetFrameworkMoniker = ".NET Framework, Version=v4.0, Profile=Client";
       }
@@ -145,16 +145,16 @@ namespace ZaldaRo.ManifestBuilder
       SignManifest(manifestPath, buildErrors);
       if (!string.IsNullOrEmpty(_descriptor.AdditionalManifestFilename))
       {
-        string manifestPath2 = Path.Combine(_descriptor.BuildDirectory, _descriptor.AdditionalManifestFilename);
+        string additionalManifestPath = Path.Combine(_descriptor.BuildDirectory, _descriptor.AdditionalManifestFilename);
         // The same manifest object is written again. The later ContainsErrors call re-reports
         // messages that were already collected.
-        ManifestWriter.WriteManifest(manifest, manifestPath2);
+        ManifestWriter.WriteManifest(manifest, additionalManifestPath);
         if (ContainsErrors(manifest, buildErrors))
         {
           return;
         }
 
-        SignManifest(manifestPath2, buildErrors);
+        SignManifest(additionalManifestPath, buildErrors);
       }
 
     }
