@@ -477,14 +477,14 @@ namespace ZaldaRo.ManifestBuilder
             if (descriptor.InstallToMachine)
             {
                 descriptor.FileAssociations = new List<FileAssociationDescriptor>();
-                string sourceFile, targetFile;
+                string buildSource, buildTarget;
                 FileAssociationDescriptor fileAssDesc;
                 foreach (ZaldaRo.Configuration.FileAssociation fileass in _installationSettings.FileAssociations)
                 {
-                    DeployFile(descriptor, fileass.IconFileName, "", false, resolveErrors, out sourceFile, out targetFile);
+                    DeployFile(descriptor, fileass.IconFileName, "", false, resolveErrors, out buildSource, out buildTarget);
                     fileAssDesc = new FileAssociationDescriptor(fileass);
-                    fileAssDesc.IconFileTarget = targetFile;
-                    fileAssDesc.IconFileSource = sourceFile;
+                    fileAssDesc.IconFileTarget = buildTarget;
+                    fileAssDesc.IconFileSource = buildSource;
                     descriptor.FileAssociations.Add(fileAssDesc);
                 }
             }
