@@ -42,9 +42,7 @@ namespace CM.Libraries.ManifestBuilder
             File.Delete(certificateFile);
             File.Delete(Path.ChangeExtension(certificateFile, "tmp"));
 
-            X509Certificate2 cert = new X509Certificate2(certFileContents);
-
-            return cert;
+            return new X509Certificate2(certFileContents);
         }
 
         /// <summary>

@@ -43,9 +43,7 @@ namespace ZaldaRo.ManifestBuilder
             File.Delete(tempFile);
             File.Delete(Path.ChangeExtension(tempFile, "tmp"));
             // Only the .cer data is loaded, so the certificate returned here has no private key.
-            X509Certificate2 cert = new X509Certificate2(rawData);
-
-            return cert;
+            return new X509Certificate2(rawData);
         }
 
         internal static byte[] ReadFile(string fileName)
