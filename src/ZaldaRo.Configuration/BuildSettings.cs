@@ -30,7 +30,7 @@ namespace ZaldaRo.Configuration
         private DeploymentPageGenerationMode _deploymentPageGenerationMode;
 
         /// <summary>
-        /// Starts as the enum's zero value until Load runs; Load substitutes UseDefault when the
+        /// Starts as the enum's zero value until Load runs; Load substitutes Auto when the
         /// attribute is absent.
         /// </summary>
         public DeploymentPageGenerationMode DeploymentPageGenerationMode
@@ -56,7 +56,7 @@ namespace ZaldaRo.Configuration
         private DeploymentPageOutputMode _deploymentPageOutputMode;
 
         /// <summary>
-        /// Before Load this holds the enum's zero value; Load falls back to HiddenBuildOutputWindow
+        /// Before Load this holds the enum's zero value; Load falls back to Auto
         /// when the attribute is missing.
         /// </summary>
         public DeploymentPageOutputMode DeploymentPageOutputMode
@@ -97,7 +97,7 @@ namespace ZaldaRo.Configuration
         private SigningCertificateType _signingCertificateType;
 
         /// <summary>
-        /// Before Load this is the enum's zero value; after Load a missing attribute gives UseFile.
+        /// Before Load this is the enum's zero value; after Load a missing attribute gives File.
         /// </summary>
         public SigningCertificateType SigningCertificateType
         {
