@@ -14,7 +14,7 @@ namespace ZaldaRo.Configuration
         /// files fall back to the load defaults for that setting.
         /// </summary>
         public const string NODE_NAME = "ProjectProperties";
-        private const string DEBUR_OR_RELEASE_ATTRIBUTE = "DebugOrRelease";
+        private const string DEBUG_OR_RELEASE_ATTRIBUTE = "DebugOrRelease";
         private const string REPLACE_MACROS_IN_CONFIG_FILE_ATTRIBUTE = "ReplaceMacrosInConfig";
         private const string DETECT_PROCESSOR_ATTRIBUTE = "DetectProcessor";
         private const string PROCESSOR_ATTRIBUTE = "Processor";
@@ -111,7 +111,7 @@ namespace ZaldaRo.Configuration
             _processor = LoadString(settingsNode, PROCESSOR_ATTRIBUTE, "msil");
             _detectProcessor = LoadBoolean(settingsNode, DETECT_PROCESSOR_ATTRIBUTE, true);
             // The enum is parsed without regard to case, so "release" and "Release" both load.
-            _debugOrRelease = LoadEnum<DebugOrRelease>(settingsNode, DEBUR_OR_RELEASE_ATTRIBUTE, ZaldaRo.Core.DebugOrRelease.Release);
+            _debugOrRelease = LoadEnum<DebugOrRelease>(settingsNode, DEBUG_OR_RELEASE_ATTRIBUTE, ZaldaRo.Core.DebugOrRelease.Release);
             _ignoreWarnings = LoadBoolean(settingsNode, IGNORE_WARNINGS_ATTRIBUTE, false);
             _replaceMacrosInConfigFile = LoadBoolean(settingsNode, REPLACE_MACROS_IN_CONFIG_FILE_ATTRIBUTE, true);
         }
@@ -125,7 +125,7 @@ namespace ZaldaRo.Configuration
             SaveValue(settingsNode, USE_RELATIVE_PATHS_ATTRIBUTE, _useRelativePaths);
             SaveValue(settingsNode, USE_DOT_DEPLOY_EXT_ATTRIBUTE, _useDotDeployExt);
             // The enum is stored by its name, which Load parses back.
-            SaveValue(settingsNode, DEBUR_OR_RELEASE_ATTRIBUTE, _debugOrRelease);
+            SaveValue(settingsNode, DEBUG_OR_RELEASE_ATTRIBUTE, _debugOrRelease);
             SaveString(settingsNode, CULTURE_ATTRIBUTE, _culture);
             SaveString(settingsNode, PROCESSOR_ATTRIBUTE, _processor);
             SaveValue(settingsNode, DETECT_PROCESSOR_ATTRIBUTE, _detectProcessor);
