@@ -99,7 +99,7 @@ namespace ZaldaRo.Configuration {
 			set { _deploymentUrl = value; }
 		}
 
-		private const string PRODUCT_VERSION_ATTRIBUTE = "ApplicationVersion";
+		private const string APPLICATION_VERSION_ATTRIBUTE = "ApplicationVersion";
 
 		private WildCardVersion _applicationVersion = new WildCardVersion(1, 0, 0, 0);
 		public WildCardVersion ApplicationVersion {
@@ -146,7 +146,7 @@ namespace ZaldaRo.Configuration {
 			// The stored text is handed straight to the WildCardVersion string constructor, so an
 			// absent attribute yields whatever that constructor makes of the value LoadString
 			// returns for it.
-			_applicationVersion = new WildCardVersion(LoadString(settingsNode, PRODUCT_VERSION_ATTRIBUTE));
+			_applicationVersion = new WildCardVersion(LoadString(settingsNode, APPLICATION_VERSION_ATTRIBUTE));
 			_autoIncrementVersion = LoadBoolean(settingsNode, AUTO_INCREMENT_VERSION_ATTRIBUTE, true);
 			_autoDetectMainExeVersion = LoadBoolean(settingsNode, AUTO_DETECT_MAIN_EXE_VERSION_ATTRIBUTE, false);
 			// Manifest locations and the output directory go through LoadPath and SavePath so they
@@ -173,7 +173,7 @@ namespace ZaldaRo.Configuration {
 
 			// Saved as text so it round-trips through the WildCardVersion string constructor used
 			// in Load.
-			SaveValue(settingsNode, PRODUCT_VERSION_ATTRIBUTE, _applicationVersion.ToString());
+			SaveValue(settingsNode, APPLICATION_VERSION_ATTRIBUTE, _applicationVersion.ToString());
 			SaveValue(settingsNode, AUTO_INCREMENT_VERSION_ATTRIBUTE, _autoIncrementVersion);
 			SaveValue(settingsNode, AUTO_DETECT_MAIN_EXE_VERSION_ATTRIBUTE, _autoDetectMainExeVersion);
 			SavePath(settingsNode, APPLICATION_MANIFEST_ATTRIBUTE, _applicationManifestFile);
