@@ -133,17 +133,17 @@ namespace ZaldaRo.Configuration
             }
 
 
-            XmlWriterSettings localSetting = new XmlWriterSettings();
-            localSetting.OmitXmlDeclaration = true;
-            localSetting.Indent = true;
-            localSetting.IndentChars = "  ";
+            XmlWriterSettings writerSettings = new XmlWriterSettings();
+            writerSettings.OmitXmlDeclaration = true;
+            writerSettings.Indent = true;
+            writerSettings.IndentChars = "  ";
             // Entitize keeps line breaks inside attribute values from being lost as whitespace
             // when the file is read back.
-            localSetting.NewLineHandling = NewLineHandling.Entitize;
-            localSetting.NewLineOnAttributes = true;
+            writerSettings.NewLineHandling = NewLineHandling.Entitize;
+            writerSettings.NewLineOnAttributes = true;
             
 
-            using (XmlWriter writer = XmlTextWriter.Create(filename, localSetting))
+            using (XmlWriter writer = XmlTextWriter.Create(filename, writerSettings))
             {
                 doc.Save(writer);
                 writer.Close();
