@@ -567,15 +567,15 @@ namespace ZaldaRo.ProjectEditor
 						Preferences.Values.ShowPublishPage,
 						Preferences.Values.ShowOutputDirectory);
 				ValidationErrorCollection errors = new ValidationErrorCollection();
-				bool projectFilesRelativeToBase = false;
-				builder.Build(errors, out projectFilesRelativeToBase);
+				bool projectEdited = false;
+				builder.Build(errors, out projectEdited);
 				BuildResult buildResult = this.ProcessErrors("Build", errors, ref endMessage);
 				// Fail and FailWithWarnings both stop here, so nothing from a failed build is
 				// saved.
 				if (buildResult != BuildResult.Success && buildResult != BuildResult.SuccessWithWarnings) return;
 
 				// Save any resolved changes...
-				if (projectFilesRelativeToBase)
+				if (projectEdited)
 				{
 					this._currentProject.Save();
 					this.ShowProject(this._currentProject);
