@@ -686,12 +686,12 @@ namespace ZaldaRo.Apps.ProjectEditor
 			project.GeneralInformation.ApplicationVersion = new WildCardVersion(1, 0, 0, 0);
 			project.GeneralInformation.AutoIncrementVersion = true;
 			project.GeneralInformation.CompanyName = "My Company";
-			project.GeneralInformation.DeploymentUrl = String.Format(@"http://localhost/{0}/{0}.application", MacroManager.GetMacroString("ProductName"));
+			project.GeneralInformation.DeploymentUrl = String.Format(@"http://localhost/{0}/{0}.application", MacroManager.GetMacroString(MacroManager.MACRO_APP_NAME));
 			project.GeneralInformation.DepManToAppManPath = String.Empty;
 			project.GeneralInformation.GenerateManifestNames = true;
 			// The same macro value also names the output folder, for example
 			// C:\Inetpub\wwwroot\Foo.
-			project.GeneralInformation.ManifestOutputDirectory = String.Format(@"C:\Inetpub\wwwroot\{0}", MacroManager.GetMacroString("ProductName"));
+			project.GeneralInformation.ManifestOutputDirectory = String.Format(@"C:\Inetpub\wwwroot\{0}", MacroManager.GetMacroString(MacroManager.MACRO_APP_NAME));
 			project.GeneralInformation.SupportUrl = String.Empty;
 			project.GeneralInformation.ErrorUrl = String.Empty;
 

@@ -813,10 +813,10 @@ namespace ZaldaRo.ProjectEditor
 				AutoIncrementVersion = true,
 				AutoDetectMainExeVersion = false,
 				CompanyName = "My Company",
-				DeploymentUrl = String.Format("http://localhost/{0}/{0}.application", MacroManager.GetMacroString("ProductName")),
+				DeploymentUrl = String.Format("http://localhost/{0}/{0}.application", MacroManager.GetMacroString(MacroManager.MACRO_APP_NAME)),
 				DepManToAppManPath = "",
 				GenerateManifestNames = true,
-				ManifestOutputDirectory = String.Format("C:\\Inetpub\\wwwroot\\{0}", MacroManager.GetMacroString("ProductName")),
+				ManifestOutputDirectory = String.Format("C:\\Inetpub\\wwwroot\\{0}", MacroManager.GetMacroString(MacroManager.MACRO_APP_NAME)),
 				SupportUrl = "",
 				ErrorUrl = "",
 				ProductName = ""
