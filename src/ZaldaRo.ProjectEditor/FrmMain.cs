@@ -85,7 +85,7 @@ namespace ZaldaRo.ProjectEditor
 			InitializeComponent();
 			this.InitialiseImages();
 			this.InitialiseRecentFiles();
-			this.aboutMainMenuItem.Text = String.Format("About {0}...", "ZaldaRo");
+			this.aboutMainMenuItem.Text = String.Format("About {0}...", Constants.APP_NAME);
 			this.peMain.ObjectChanged += new EventHandler(this.peMain_ObjectChanged);
 			HelpManager.HelpRequested += new HelpManager.HelpRequestedEventHandler(this.HelpManager_HelpRequested);
 			Preferences.ValuesChanged += new EventHandler(this.Preferences_ValuesChanged);
@@ -749,7 +749,7 @@ namespace ZaldaRo.ProjectEditor
 			if (shellIsDirty) this.sbField.Text = "Ready";
 			// Example: "ZaldaRo - EvaluationMode [App.cmproj*]" in evaluation mode with
 			// unsaved edits, or "ZaldaRo [New Project*]" for an unsaved project.
-			this.Text = String.Format("{0}{3} [{1}{2}]", "ZaldaRo", shortName, shellIsDirty ? "*" : "", this._evaluationMode ? " - EvaluationMode" : "");
+			this.Text = String.Format("{0}{3} [{1}{2}]", Constants.APP_NAME, shortName, shellIsDirty ? "*" : "", this._evaluationMode ? " - EvaluationMode" : "");
 		}
 
 
