@@ -85,7 +85,7 @@ namespace ZaldaRo.ProjectEditor
 			InitializeComponent();
 			this.InitialiseImages();
 			this.InitialiseRecentFiles();
-			this.aboutMainMenuItem.Text = String.Format("About {0}...", "ZaldaRo");
+			this.aboutMainMenuItem.Text = String.Format("About {0}...", Constants.APP_NAME);
 			this.peMain.ObjectChanged += new EventHandler(this.peMain_ObjectChanged);
 			HelpManager.HelpRequested += new HelpManager.HelpRequestedEventHandler(this.HelpManager_HelpRequested);
 			Preferences.ValuesChanged += new EventHandler(this.Preferences_ValuesChanged);
@@ -567,15 +567,15 @@ namespace ZaldaRo.ProjectEditor
 						Preferences.Values.ShowPublishPage,
 						Preferences.Values.ShowOutputDirectory);
 				ValidationErrorCollection errors = new ValidationErrorCollection();
-				bool projectFilesRelativeToBase = false;
-				builder.Build(errors, out projectFilesRelativeToBase);
+				bool projectEdited = false;
+				builder.Build(errors, out projectEdited);
 				BuildResult buildResult = this.ProcessErrors("Build", errors, ref endMessage);
 				// Fail and FailWithWarnings both stop here, so nothing from a failed build is
 				// saved.
 				if (buildResult != BuildResult.Success && buildResult != BuildResult.SuccessWithWarnings) return;
 
 				// Save any resolved changes...
-				if (projectFilesRelativeToBase)
+				if (projectEdited)
 				{
 					this._currentProject.Save();
 					this.ShowProject(this._currentProject);
@@ -749,7 +749,7 @@ namespace ZaldaRo.ProjectEditor
 			if (shellIsDirty) this.sbField.Text = "Ready";
 			// Example: "ZaldaRo - EvaluationMode [App.cmproj*]" in evaluation mode with
 			// unsaved edits, or "ZaldaRo [New Project*]" for an unsaved project.
-			this.Text = String.Format("{0}{3} [{1}{2}]", "ZaldaRo", shortName, shellIsDirty ? "*" : "", this._evaluationMode ? " - EvaluationMode" : "");
+			this.Text = String.Format("{0}{3} [{1}{2}]", Constants.APP_NAME, shortName, shellIsDirty ? "*" : "", this._evaluationMode ? " - EvaluationMode" : "");
 		}
 
 
@@ -813,10 +813,10 @@ namespace ZaldaRo.ProjectEditor
 				AutoIncrementVersion = true,
 				AutoDetectMainExeVersion = false,
 				CompanyName = "My Company",
-				DeploymentUrl = String.Format("http://localhost/{0}/{0}.application", MacroManager.GetMacroString("ProductName")),
+				DeploymentUrl = String.Format("http://localhost/{0}/{0}.application", MacroManager.GetMacroString(MacroManager.MACRO_APP_NAME)),
 				DepManToAppManPath = "",
 				GenerateManifestNames = true,
-				ManifestOutputDirectory = String.Format("C:\\Inetpub\\wwwroot\\{0}", MacroManager.GetMacroString("ProductName")),
+				ManifestOutputDirectory = String.Format("C:\\Inetpub\\wwwroot\\{0}", MacroManager.GetMacroString(MacroManager.MACRO_APP_NAME)),
 				SupportUrl = "",
 				ErrorUrl = "",
 				ProductName = ""
