@@ -14,11 +14,10 @@ namespace ZaldaRo.Configuration
         public const string NODE_NAME = "ProjectProperties";
 
         /// <summary>
-        /// The constant's name is spelled differently from its value. Only the string
-        /// "DebugOrRelease" is written to the file, so renaming the constant does not change the
-        /// file format.
+        /// Only the string "DebugOrRelease" is written to the file, so renaming the constant does
+        /// not change the file format.
         /// </summary>
-        private const string DEBUR_OR_RELEASE_ATTRIBUTE = "DebugOrRelease";
+        private const string DEBUG_OR_RELEASE_ATTRIBUTE = "DebugOrRelease";
         private const string REPLACE_MACROS_IN_CONFIG_FILE_ATTRIBUTE = "ReplaceMacrosInConfig";
         private const string DETECT_PROCESSOR_ATTRIBUTE = "DetectProcessor";
         private const string PROCESSOR_ATTRIBUTE = "Processor";
@@ -115,7 +114,7 @@ namespace ZaldaRo.Configuration
             _culture = LoadString(settingsNode, CULTURE_ATTRIBUTE, "neutral");
             _processor = LoadString(settingsNode, PROCESSOR_ATTRIBUTE, "msil");
             _detectProcessor = LoadBoolean(settingsNode, DETECT_PROCESSOR_ATTRIBUTE, true);
-            _debugOrRelease = LoadEnum<DebugOrRelease>(settingsNode, DEBUR_OR_RELEASE_ATTRIBUTE, DebugOrRelease.Debug);
+            _debugOrRelease = LoadEnum<DebugOrRelease>(settingsNode, DEBUG_OR_RELEASE_ATTRIBUTE, DebugOrRelease.Debug);
             _ignoreWarnings = LoadBoolean(settingsNode, IGNORE_WARNINGS_ATTRIBUTE, false);
             _replaceMacrosInConfigFile = LoadBoolean(settingsNode, REPLACE_MACROS_IN_CONFIG_FILE_ATTRIBUTE, true);
         }
@@ -130,7 +129,7 @@ namespace ZaldaRo.Configuration
             SaveValue(settingsNode, USE_DOT_DEPLOY_EXT_ATTRIBUTE, _useDotDeployExt);
             // The enum goes through SaveValue and is read back with LoadEnum, so the names of the
             // enum members are part of the file format.
-            SaveValue(settingsNode, DEBUR_OR_RELEASE_ATTRIBUTE, _debugOrRelease);
+            SaveValue(settingsNode, DEBUG_OR_RELEASE_ATTRIBUTE, _debugOrRelease);
             SaveString(settingsNode, CULTURE_ATTRIBUTE, _culture);
             SaveString(settingsNode, PROCESSOR_ATTRIBUTE, _processor);
             SaveValue(settingsNode, DETECT_PROCESSOR_ATTRIBUTE, _detectProcessor);
