@@ -27,11 +27,7 @@ namespace ZaldaRo.Configuration
         private const string SUPPORT_URL_ATTRIBUTE = "SupportUrl";
         private const string ERROR_URL_ATTRIBUTE = "ErrorUrl";
         private const string DEPLOYMENT_URL_ATTRIBUTE = "DeploymentUrl";
-        /// <summary>
-        /// The constant's name does not match its value. The attribute actually stored is
-        /// "ApplicationVersion".
-        /// </summary>
-        private const string PRODUCT_VERSION_ATTRIBUTE = "ApplicationVersion";
+        private const string APPLICATION_VERSION_ATTRIBUTE = "ApplicationVersion";
         private const string AUTO_INCREMENT_VERSION_ATTRIBUTE = "AutoIncrementVersion";
 
         #endregion
@@ -150,7 +146,7 @@ namespace ZaldaRo.Configuration
             _errorUrl = LoadString(settingsNode, ERROR_URL_ATTRIBUTE);
             // The stored text is handed straight to the WildCardVersion string constructor, so
             // that constructor decides what a missing or malformed version becomes.
-            _applicationVersion = new WildCardVersion(LoadString(settingsNode, PRODUCT_VERSION_ATTRIBUTE));
+            _applicationVersion = new WildCardVersion(LoadString(settingsNode, APPLICATION_VERSION_ATTRIBUTE));
             _autoIncrementVersion = LoadBoolean(settingsNode, AUTO_INCREMENT_VERSION_ATTRIBUTE, true);
             // These three are file-system paths, so they go through LoadPath. DepManToAppManPath
             // below is read as a plain string even though its name suggests a path.
@@ -174,7 +170,7 @@ namespace ZaldaRo.Configuration
             SaveString(settingsNode, ERROR_URL_ATTRIBUTE, _errorUrl);
             // The version is written as its ToString text, which is the form Load hands back to
             // the WildCardVersion constructor.
-            SaveValue(settingsNode, PRODUCT_VERSION_ATTRIBUTE, _applicationVersion.ToString());
+            SaveValue(settingsNode, APPLICATION_VERSION_ATTRIBUTE, _applicationVersion.ToString());
             SaveValue(settingsNode, AUTO_INCREMENT_VERSION_ATTRIBUTE, _autoIncrementVersion);
             SavePath(settingsNode, APPLICATION_MANIFEST_ATTRIBUTE, _applicationManifestFile);
             SavePath(settingsNode, DEPLOYMENT_MANIFEST_FILE_ATTRIBUTE, _deploymentManifestFile);
