@@ -262,11 +262,11 @@ namespace ZaldaRo.Configuration
             SaveValue(settingsNode, RETAIN_REG_FREE_COM_INFO_ATTRIBUTE, _retainRegFreeComInfo);
 
             // save the child nodes
-            foreach (var r in _prerequisites)
+            foreach (var prereq in _prerequisites)
             {
-                var rNode = settingsNode.OwnerDocument.CreateElement(PrerequisiteAssembly.NODE_NAME);
-                r.Save(rNode);
-                settingsNode.AppendChild(rNode);
+                var prereqNode = settingsNode.OwnerDocument.CreateElement(PrerequisiteAssembly.NODE_NAME);
+                prereq.Save(prereqNode);
+                settingsNode.AppendChild(prereqNode);
             }
 
             // save the child nodes
