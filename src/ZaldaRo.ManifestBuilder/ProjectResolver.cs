@@ -455,10 +455,10 @@ namespace ZaldaRo.ManifestBuilder
             if (descriptor.InstallToMachine)
             {
                 descriptor.FileAssociations = new List<FileAssociationDescriptor>();
-                foreach (ZaldaRo.Configuration.FileAssociation mo in _installationSettings.FileAssociations)
+                foreach (ZaldaRo.Configuration.FileAssociation fileAssociation in _installationSettings.FileAssociations)
                 {
-                    DeployFile(descriptor, mo.IconFileName, "", false, resolveErrors, "File Association Icon", out buildSource, out buildTarget);
-                    FileAssociationDescriptor association = new FileAssociationDescriptor(mo);
+                    DeployFile(descriptor, fileAssociation.IconFileName, "", false, resolveErrors, "File Association Icon", out buildSource, out buildTarget);
+                    FileAssociationDescriptor association = new FileAssociationDescriptor(fileAssociation);
                     association.IconFileTarget = buildTarget;
                     association.IconFileSource = buildSource;
                     descriptor.FileAssociations.Add(association);
