@@ -72,7 +72,7 @@ namespace ZaldaRo.ManifestBuilder
         {
             if (project.Properties.DetectProcessor)
             {
-                ValidationError RaiseSettingsWarning()=>new ValidationError("Unable to detect Processor Architecture from the Entry Point file. Please set the processor manually in Project -> Properties on the main menu.");
+                ValidationError ProcessorDetectionError()=>new ValidationError("Unable to detect Processor Architecture from the Entry Point file. Please set the processor manually in Project -> Properties on the main menu.");
                 try
                 {
                     // Only the four named architectures map to manifest values. None and any other
@@ -89,14 +89,14 @@ namespace ZaldaRo.ManifestBuilder
                             return "x86";
                         default:
                             {
-                                resolveErrors.Add(RaiseSettingsWarning());
+                                resolveErrors.Add(ProcessorDetectionError());
                                 break;
                             }
                     }
                 }
                 catch
                 {
-                    resolveErrors.Add(RaiseSettingsWarning());
+                    resolveErrors.Add(ProcessorDetectionError());
                 }
             }
             else
