@@ -43,8 +43,7 @@ namespace ZaldaRo.ManifestBuilder
                 buildErrors.Add(new ValidationError("You must specify an Output Directory or Application Manifest File"));
             }
 
-            bool isValid = (buildErrors.Count == errorCount);
-            return isValid;
+            return buildErrors.Count == errorCount;
         }
 
         public void Build(ValidationErrorCollection buildErrors)

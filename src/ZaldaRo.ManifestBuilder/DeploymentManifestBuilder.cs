@@ -231,13 +231,11 @@ public class DeploymentManifestBuilder : ManifestBuilder
     /// </summary>
     private CompatibleFramework BuildCompatibleFramework(string version, string profile, string supportedRuntime)
     {
-        CompatibleFramework compatibleFramework = new CompatibleFramework
+        return new CompatibleFramework
         {
             Profile = profile,
             Version = version,
             SupportedRuntime = supportedRuntime
         };
-
-        return compatibleFramework;
     }
 }

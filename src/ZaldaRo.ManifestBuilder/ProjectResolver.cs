@@ -316,8 +316,7 @@ namespace ZaldaRo.ManifestBuilder
                         {
                             try
                             {
-                                X509Certificate2 cert = new X509Certificate2(signingCertificate, _buildSettings.SigningCertificatePwd);
-                                descriptor.SigningCertificate = cert;
+                                descriptor.SigningCertificate = new X509Certificate2(signingCertificate, _buildSettings.SigningCertificatePwd);
                             }
                             catch (System.Security.Cryptography.CryptographicException ex)
                             {
