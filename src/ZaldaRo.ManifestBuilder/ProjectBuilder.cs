@@ -357,7 +357,7 @@ namespace ZaldaRo.ManifestBuilder
                     if (Directory.Exists(dir))
                     {
                         //  Returns even if permissions errors
-                        global::ZaldaRo.Core.FileUtils.DeleteDirectoryAndContents(dir);
+                        FileUtils.DeleteDirectoryAndContents(dir);
                     }
                 }
             }
