@@ -72,7 +72,7 @@ namespace ZaldaRo.ManifestBuilder
         {
             if (project.Properties.DetectProcessor)
             {
-                ValidationError RaiseSettingsWarning()=>new ValidationError("Unable to detect Processor Architecture from the Entry Point file. Please set the processor manually in Project -> Properties on the main menu.");
+                ValidationError ProcessorDetectionError()=>new ValidationError("Unable to detect Processor Architecture from the Entry Point file. Please set the processor manually in Project -> Properties on the main menu.");
                 try
                 {
                     // Only the four named architectures map to manifest values. None and any other
@@ -89,14 +89,14 @@ namespace ZaldaRo.ManifestBuilder
                             return "x86";
                         default:
                             {
-                                resolveErrors.Add(RaiseSettingsWarning());
+                                resolveErrors.Add(ProcessorDetectionError());
                                 break;
                             }
                     }
                 }
                 catch
                 {
-                    resolveErrors.Add(RaiseSettingsWarning());
+                    resolveErrors.Add(ProcessorDetectionError());
                 }
             }
             else
@@ -316,8 +316,7 @@ namespace ZaldaRo.ManifestBuilder
                         {
                             try
                             {
-                                X509Certificate2 cert = new X509Certificate2(signingCertificate, _buildSettings.SigningCertificatePwd);
-                                descriptor.SigningCertificate = cert;
+                                descriptor.SigningCertificate = new X509Certificate2(signingCertificate, _buildSettings.SigningCertificatePwd);
                             }
                             catch (System.Security.Cryptography.CryptographicException ex)
                             {
@@ -455,10 +454,10 @@ namespace ZaldaRo.ManifestBuilder
             if (descriptor.InstallToMachine)
             {
                 descriptor.FileAssociations = new List<FileAssociationDescriptor>();
-                foreach (ZaldaRo.Configuration.FileAssociation mo in _installationSettings.FileAssociations)
+                foreach (ZaldaRo.Configuration.FileAssociation fileAssociation in _installationSettings.FileAssociations)
                 {
-                    DeployFile(descriptor, mo.IconFileName, "", false, resolveErrors, "File Association Icon", out buildSource, out buildTarget);
-                    FileAssociationDescriptor association = new FileAssociationDescriptor(mo);
+                    DeployFile(descriptor, fileAssociation.IconFileName, "", false, resolveErrors, "File Association Icon", out buildSource, out buildTarget);
+                    FileAssociationDescriptor association = new FileAssociationDescriptor(fileAssociation);
                     association.IconFileTarget = buildTarget;
                     association.IconFileSource = buildSource;
                     descriptor.FileAssociations.Add(association);
