@@ -228,10 +228,10 @@ namespace ZaldaRo.Presentation
 
             // Keeping subfolders only matters when a directory is searched recursively. Only
             // Enabled changes here, so the checkbox keeps its checked value while disabled.
-            bool maintainFolders = (this.rbDirectory.Checked && this.chkRecursive.Checked);
+            bool canMaintainFolders = (this.rbDirectory.Checked && this.chkRecursive.Checked);
 
-            this.chkMaintainFolders.Enabled   = maintainFolders;
-            this.lblMaintainFoldersTip.Enabled = maintainFolders;
+            this.chkMaintainFolders.Enabled   = canMaintainFolders;
+            this.lblMaintainFoldersTip.Enabled = canMaintainFolders;
         }
 
         #endregion
