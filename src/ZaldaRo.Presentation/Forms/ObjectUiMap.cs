@@ -117,8 +117,7 @@ namespace ZaldaRo.Presentation.Forms
                 string[] strArray = new string[col.Count];
                 col.CopyTo(strArray, 0);
 
-                string str = String.Join(" ", strArray);
-                return str;
+                return String.Join(" ", strArray);
             }
         }
        	#endregion
