@@ -100,24 +100,24 @@ namespace ZaldaRo.Presentation.Forms
         {
             get
             {
-                StringCollection col = new StringCollection();
+                StringCollection words = new StringCollection();
                 // Walks the name one character at a time and starts a new word at each uppercase
                 // letter. "PropertyName" gives "Property Name", "firstName" gives "first Name" and
                 // "ID" gives "I D".
-                for (string tmp = propName; tmp.Length > 0; tmp = tmp.Remove(0, 1))
+                for (string rest = propName; rest.Length > 0; rest = rest.Remove(0, 1))
                 {
                     // The Count check gives the first character a word to join even when it is
                     // lowercase.
-                    if (Char.IsUpper(tmp[0]) || col.Count == 0)
-                        col.Add("");
+                    if (Char.IsUpper(rest[0]) || words.Count == 0)
+                        words.Add("");
 
-                    col[col.Count - 1] += tmp.Substring(0, 1);
+                    words[words.Count - 1] += rest.Substring(0, 1);
                 }
 
-                string[] strArray = new string[col.Count];
-                col.CopyTo(strArray, 0);
+                string[] wordArray = new string[words.Count];
+                words.CopyTo(wordArray, 0);
 
-                return String.Join(" ", strArray);
+                return String.Join(" ", wordArray);
             }
         }
        	#endregion
@@ -226,13 +226,13 @@ namespace ZaldaRo.Presentation.Forms
         /// <summary>
         /// Gets the property info for this object instance
         /// </summary>
-        /// <param name="obj">The obj.</param>
+        /// <param name="instance">The object whose property is looked up.</param>
         /// <returns></returns>
-        protected PropertyInfo GetPropertyInfo(object obj)
+        protected PropertyInfo GetPropertyInfo(object instance)
         {
             // Only public properties of the runtime type are searched, by exact case-sensitive
             // name. MissingMemberException is thrown when none matches.
-            Type type = obj.GetType();
+            Type type = instance.GetType();
 
             PropertyInfo[] piArray = type.GetProperties();
             foreach (PropertyInfo pi in piArray)
@@ -243,7 +243,7 @@ namespace ZaldaRo.Presentation.Forms
                 }
             }
 
-            throw new MissingMemberException(obj.GetType().Name, propName);
+            throw new MissingMemberException(instance.GetType().Name, propName);
         }
     	#endregion
 
