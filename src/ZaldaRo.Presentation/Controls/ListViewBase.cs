@@ -264,8 +264,8 @@ namespace ZaldaRo.Presentation.Controls
         {
             Type t = item.GetType();
 
-            PropertyInfo[] pi = t.GetProperties();
-            foreach (PropertyInfo info in pi)
+            PropertyInfo[] properties = t.GetProperties();
+            foreach (PropertyInfo info in properties)
             {
                 if (info.Name == col.DataPropertyName)
                 {
