@@ -65,13 +65,13 @@ namespace ZaldaRo.Presentation
 		{
             // Resolved against the application base directory, so the result does not depend on
             // the working directory.
-            TrustLevels ss = new TrustLevels(System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "TrustLevels.xml"));
+            TrustLevels trustLevels = new TrustLevels(System.IO.Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "TrustLevels.xml"));
 
             List<SimpleComboItem> data = new List<SimpleComboItem>();
 
-		    foreach (string trustlevel in ss.TrustLevelNames)
+		    foreach (string trustlevel in trustLevels.TrustLevelNames)
 		    {
-		        data.Add(new SimpleComboItem(trustlevel, ss.GetPermissions(trustlevel)));
+		        data.Add(new SimpleComboItem(trustlevel, trustLevels.GetPermissions(trustlevel)));
 		    }
 
 			cmbTrustLevel.DataSource = data;
