@@ -177,11 +177,11 @@ namespace ZaldaRo.Presentation
                 }
             }
 
-            FileInclusionRuleEditor fse = new FileInclusionRuleEditor(knownDownloadGroups);
-            fse.LoadObject(fileEntryToEdit);
-            fse.CurrentProject = CurrentProject;
+            FileInclusionRuleEditor editor = new FileInclusionRuleEditor(knownDownloadGroups);
+            editor.LoadObject(fileEntryToEdit);
+            editor.CurrentProject = CurrentProject;
 
-            return fse;
+            return editor;
         }
 
         private void AddFileEntry()
