@@ -52,7 +52,7 @@ namespace ZaldaRo.Presentation
         {
             base.OnObjectLoaded();
 
-            int top = 0;
+            int row = 0;
             foreach (MacroScheme scheme in _schemes)
             {
                 MacroValue macroValue = GetMacroValue(scheme);
@@ -65,7 +65,7 @@ namespace ZaldaRo.Presentation
                 valueEditor.Text = macroValue == null ? "" : macroValue.Value;
                 // Rows are spaced the box height plus 4. With a height of 20, rows sit at 0, 24
                 // and 48.
-                valueEditor.Top = top * (4 + valueEditor.Height);
+                valueEditor.Top = row * (4 + valueEditor.Height);
                 valueEditor.TextChanged += new EventHandler(macroValueEditor_TextChanged);
                 valueEditor.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
@@ -81,10 +81,10 @@ namespace ZaldaRo.Presentation
 
                 _macroValuesPanel.Controls.Add(label);
 
-                top++;
+                row++;
             }
 
-            if (top == 0)
+            if (row == 0)
             {
                 //adjust height to get rid of scroll bars
                 this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, _defaultValueTextBox.Bottom + 8);
