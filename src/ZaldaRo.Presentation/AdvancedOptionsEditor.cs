@@ -67,17 +67,17 @@ namespace ZaldaRo.Presentation {
             // item fails to load.
             try {
                 _fileAssociationsList.Items.Clear();
-                foreach (FileAssociation f in FileAssociations) {
-                    ListViewItem item = _fileAssociationsList.Items.Add(f.FileExtension);
-                    item.SubItems.Add(f.Description);
-                    item.SubItems.Add(f.IconFileName);
-                    item.SubItems.Add(f.ProgId);
+                foreach (FileAssociation assoc in FileAssociations) {
+                    ListViewItem item = _fileAssociationsList.Items.Add(assoc.FileExtension);
+                    item.SubItems.Add(assoc.Description);
+                    item.SubItems.Add(assoc.IconFileName);
+                    item.SubItems.Add(assoc.ProgId);
                     // Edit and Remove read the association back from Tag, so every row must carry
                     // one.
-                    item.Tag = f;
+                    item.Tag = assoc;
                     // Selection is restored by matching the association itself; passing null
                     // leaves nothing selected.
-                    item.Selected = (selected == f);
+                    item.Selected = (selected == assoc);
                 }
             } finally {
                 _fileAssociationsList.EndUpdate();
@@ -135,15 +135,15 @@ namespace ZaldaRo.Presentation {
         private void AddFileAssociation() {
             InstallationSettings settings = (InstallationSettings)UiMapper.Object;
             FileAssociation newFileAssoc = settings.GetNewFileAssociation();
-            Forms.UiMapperForm f = new UiMapperForm(GetFileAssociationEditor(newFileAssoc), "Add new File Association");
-            if (f.ShowDialog(this) == DialogResult.OK) {
+            Forms.UiMapperForm form = new UiMapperForm(GetFileAssociationEditor(newFileAssoc), "Add new File Association");
+            if (form.ShowDialog(this) == DialogResult.OK) {
                 // Add to the live list first, then mark the object edited, then rebuild the view
                 // so the new row can be found and selected.
                 FileAssociations.Add(newFileAssoc);
                 ObjectEdited();
                 RefreshFileAssociations(newFileAssoc);
             }
-            f.Dispose();
+            form.Dispose();
         }
 
         private void EditFileAssociation() {
@@ -151,14 +151,14 @@ namespace ZaldaRo.Presentation {
                 MessageBox.Show("Please select a file association to edit");
                 } else {
                     FileAssociation toEdit = (FileAssociation)_fileAssociationsList.SelectedItems[0].Tag;
-                    UiMapperForm f = new UiMapperForm(GetFileAssociationEditor(toEdit), "Edit File Association");
+                    UiMapperForm form = new UiMapperForm(GetFileAssociationEditor(toEdit), "Edit File Association");
                     // The page is marked edited only when the dialog is accepted and the form
                     // reports that something actually changed.
-                    if (f.ShowDialog() == DialogResult.OK && f.ObjectEdited) {
+                    if (form.ShowDialog() == DialogResult.OK && form.ObjectEdited) {
                         ObjectEdited();
                         RefreshFileAssociations(toEdit);
                     }
-                    f.Dispose();
+                    form.Dispose();
                 }
         }
 
