@@ -292,7 +292,7 @@ namespace ZaldaRo.Presentation
                 foreach (ResolvedFileReference reference in references)
                 {
                     // A file with no download group is shown as required.
-                    string downGrp = "<Required File>";
+                    string downGrp = Constants.ProjectFileEditor.REQUIRED_FILE;
                     if (!string.IsNullOrEmpty(reference.DownloadGroup))
                     {
                         downGrp = reference.DownloadGroup;
@@ -304,10 +304,10 @@ namespace ZaldaRo.Presentation
                     switch (reference.FileType)
                     {
                         case FileType.App:
-                            installTo = "<AppDir>";
+                            installTo = Constants.ProjectFileEditor.APP_DIR;
                             break;
                         case FileType.Data:
-                            installTo = "<DataDir>";
+                            installTo = Constants.ProjectFileEditor.DATA_DIR;
                             break;
                     }
 
@@ -365,10 +365,10 @@ namespace ZaldaRo.Presentation
                     switch (rule.FileType)
                     {
                         case FileType.App:
-                            fileType = "<AppDir>";
+                            fileType = Constants.ProjectFileEditor.APP_DIR;
                             break;
                         case FileType.Data:
-                            fileType = "<DataDir>";
+                            fileType = Constants.ProjectFileEditor.DATA_DIR;
                             break;
                     }
 
@@ -381,7 +381,7 @@ namespace ZaldaRo.Presentation
                         installTo = fileType;
                     }
 
-                    string group = "<Required File>";
+                    string group = Constants.ProjectFileEditor.REQUIRED_FILE;
 
                     if (!string.IsNullOrEmpty(rule.DownloadGroup))
                     {
