@@ -22,8 +22,8 @@ namespace ZaldaRo.Presentation
             // set: the bold title first, then one label per line.
             set 
             {
-                string title = "No help available";
-                string[] lines = new string[] {  "There is no help text for this screen" };
+                string title = Constants.HelpStrings.NO_HELP_AVAILABLE;
+                string[] lines = new string[] {  Constants.HelpStrings.NO_HELP_AVAILABLE_LONG };
 
                 _activeHelpControl = value;
                 if (_activeHelpControl != null)

@@ -62,7 +62,7 @@ namespace ZaldaRo.Presentation
         /// <value>The summary.</value>
         public virtual string Summary
         {
-            get { return "There is no help text for this screen"; }
+            get { return Constants.HelpStrings.NO_HELP_AVAILABLE_LONG; }
         }
 
         /// <summary>
