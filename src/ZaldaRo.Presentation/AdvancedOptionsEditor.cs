@@ -327,7 +327,7 @@ namespace ZaldaRo.Presentation {
             this._startMenuFolderTextBox.Name = "_startMenuFolderTextBox";
             this._startMenuFolderTextBox.Size = new System.Drawing.Size(219, 20);
             this._startMenuFolderTextBox.TabIndex = 2;
-            this._startMenuFolderTextBox.UserDefinedMarcosOnly = false;
+            this._startMenuFolderTextBox.UserDefinedMacrosOnly = false;
             // 
             // _startMenuFolderLbl
             // 

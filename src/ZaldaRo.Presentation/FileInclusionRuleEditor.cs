@@ -366,7 +366,7 @@ namespace ZaldaRo.Presentation
             this.txtFile.Name = "txtFile";
             this.txtFile.Size = new System.Drawing.Size(624, 20);
             this.txtFile.TabIndex = 4;
-            this.txtFile.UserDefinedMarcosOnly = false;
+            this.txtFile.UserDefinedMacrosOnly = false;
             // 
             // rbFile
             // 
@@ -422,7 +422,7 @@ namespace ZaldaRo.Presentation
             this.txtDirectory.Name = "txtDirectory";
             this.txtDirectory.Size = new System.Drawing.Size(624, 20);
             this.txtDirectory.TabIndex = 8;
-            this.txtDirectory.UserDefinedMarcosOnly = false;
+            this.txtDirectory.UserDefinedMacrosOnly = false;
             // 
             // lblDirectory
             // 

@@ -174,7 +174,7 @@ namespace ZaldaRo.Presentation
             this.txtCfgFile.Name = "txtCfgFile";
             this.txtCfgFile.Size = new System.Drawing.Size(669, 20);
             this.txtCfgFile.TabIndex = 4;
-            this.txtCfgFile.UserDefinedMarcosOnly = false;
+            this.txtCfgFile.UserDefinedMacrosOnly = false;
             // 
             // lblConfigFile
             // 
@@ -206,7 +206,7 @@ namespace ZaldaRo.Presentation
             this.txtIconFile.Name = "txtIconFile";
             this.txtIconFile.Size = new System.Drawing.Size(669, 20);
             this.txtIconFile.TabIndex = 2;
-            this.txtIconFile.UserDefinedMarcosOnly = false;
+            this.txtIconFile.UserDefinedMacrosOnly = false;
             // 
             // lblIconFile
             // 
@@ -248,7 +248,7 @@ namespace ZaldaRo.Presentation
             this.txtExeFile.Name = "txtExeFile";
             this.txtExeFile.Size = new System.Drawing.Size(669, 20);
             this.txtExeFile.TabIndex = 0;
-            this.txtExeFile.UserDefinedMarcosOnly = false;
+            this.txtExeFile.UserDefinedMacrosOnly = false;
             // 
             // btnRemove
             // 

@@ -181,7 +181,7 @@ namespace ZaldaRo.Presentation {
          this.txtCompanyName.Name = "txtCompanyName";
          this.txtCompanyName.Size = new System.Drawing.Size(651, 20);
          this.txtCompanyName.TabIndex = 10;
-         this.txtCompanyName.UserDefinedMarcosOnly = true;
+         this.txtCompanyName.UserDefinedMacrosOnly = true;
          // 
          // txtApplicationName
          // 
@@ -192,7 +192,7 @@ namespace ZaldaRo.Presentation {
          this.txtApplicationName.Name = "txtApplicationName";
          this.txtApplicationName.Size = new System.Drawing.Size(314, 20);
          this.txtApplicationName.TabIndex = 2;
-         this.txtApplicationName.UserDefinedMarcosOnly = true;
+         this.txtApplicationName.UserDefinedMacrosOnly = true;
          // 
          // lblApplicationName
          // 
@@ -214,7 +214,7 @@ namespace ZaldaRo.Presentation {
          this.txtSupportUrl.Name = "txtSupportUrl";
          this.txtSupportUrl.Size = new System.Drawing.Size(651, 20);
          this.txtSupportUrl.TabIndex = 12;
-         this.txtSupportUrl.UserDefinedMarcosOnly = false;
+         this.txtSupportUrl.UserDefinedMacrosOnly = false;
          // 
          // lblSupportUrl
          // 
@@ -298,7 +298,7 @@ namespace ZaldaRo.Presentation {
          this.txtDeploymentUrl.Name = "txtDeploymentUrl";
          this.txtDeploymentUrl.Size = new System.Drawing.Size(651, 20);
          this.txtDeploymentUrl.TabIndex = 7;
-         this.txtDeploymentUrl.UserDefinedMarcosOnly = false;
+         this.txtDeploymentUrl.UserDefinedMacrosOnly = false;
          // 
          // _errorUrlTextBox
          // 
@@ -310,7 +310,7 @@ namespace ZaldaRo.Presentation {
          this._errorUrlTextBox.Name = "_errorUrlTextBox";
          this._errorUrlTextBox.Size = new System.Drawing.Size(651, 20);
          this._errorUrlTextBox.TabIndex = 14;
-         this._errorUrlTextBox.UserDefinedMarcosOnly = false;
+         this._errorUrlTextBox.UserDefinedMacrosOnly = false;
          // 
          // _errorUrlLabel
          // 
@@ -342,7 +342,7 @@ namespace ZaldaRo.Presentation {
          this.txtProductName.Name = "txtProductName";
          this.txtProductName.Size = new System.Drawing.Size(314, 20);
          this.txtProductName.TabIndex = 17;
-         this.txtProductName.UserDefinedMarcosOnly = true;
+         this.txtProductName.UserDefinedMacrosOnly = true;
          // 
          // lblProductName
          // 

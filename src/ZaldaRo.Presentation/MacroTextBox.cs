@@ -8,7 +8,7 @@ namespace ZaldaRo.Presentation
 {
     /// <summary>
     /// Text box whose context menu inserts a macro at the caret: the current project's macros,
-    /// and the built-in ones unless UserDefinedMarcosOnly is set.
+    /// and the built-in ones unless UserDefinedMacrosOnly is set.
     /// </summary>
     public class MacroTextBox : MandatoryTextBox
     {
@@ -23,7 +23,7 @@ namespace ZaldaRo.Presentation
         /// <summary>
         /// When true, only the project's own macros are offered.
         /// </summary>
-        public bool UserDefinedMarcosOnly
+        public bool UserDefinedMacrosOnly
         {
             get { return _userDefinedMacrosOnly; }
             set { _userDefinedMacrosOnly = value; }

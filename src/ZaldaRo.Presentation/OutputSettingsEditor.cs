@@ -153,7 +153,7 @@ namespace ZaldaRo.Presentation
             this.txtDepManToAppMan.Name = "txtDepManToAppMan";
             this.txtDepManToAppMan.Size = new System.Drawing.Size(629, 20);
             this.txtDepManToAppMan.TabIndex = 13;
-            this.txtDepManToAppMan.UserDefinedMarcosOnly = false;
+            this.txtDepManToAppMan.UserDefinedMacrosOnly = false;
             // 
             // lblDepManToAppMan
             // 
@@ -201,7 +201,7 @@ namespace ZaldaRo.Presentation
             this.txtOutputDirectory.Name = "txtOutputDirectory";
             this.txtOutputDirectory.Size = new System.Drawing.Size(585, 20);
             this.txtOutputDirectory.TabIndex = 4;
-            this.txtOutputDirectory.UserDefinedMarcosOnly = false;
+            this.txtOutputDirectory.UserDefinedMacrosOnly = false;
             // 
             // lblOutputDirectory
             // 
@@ -265,7 +265,7 @@ namespace ZaldaRo.Presentation
             this.txtDeploymentManifestFile.Name = "txtDeploymentManifestFile";
             this.txtDeploymentManifestFile.Size = new System.Drawing.Size(585, 20);
             this.txtDeploymentManifestFile.TabIndex = 7;
-            this.txtDeploymentManifestFile.UserDefinedMarcosOnly = false;
+            this.txtDeploymentManifestFile.UserDefinedMacrosOnly = false;
             // 
             // txtApplicationManifestFile
             // 
@@ -278,7 +278,7 @@ namespace ZaldaRo.Presentation
             this.txtApplicationManifestFile.Name = "txtApplicationManifestFile";
             this.txtApplicationManifestFile.Size = new System.Drawing.Size(585, 20);
             this.txtApplicationManifestFile.TabIndex = 10;
-            this.txtApplicationManifestFile.UserDefinedMarcosOnly = false;
+            this.txtApplicationManifestFile.UserDefinedMacrosOnly = false;
             // 
             // label5
             // 
